@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using Audio;
 
 /// <summary>
 /// Close-up of the moai. Tapping the plate panel here only shows text; the pickup happens in room

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using Audio;
 
 /// <summary>
 /// Close-up of the center engine slot. Item 19 is the plate that fits here; items 6 and 11 fit the

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using Audio;
 
 /// <summary>
 /// Close-up of the left engine slot. Item 6 is the plate that fits here; items 11 and 19 fit the

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using Audio;
 
 public class DetailToolBoxController : LayoutController {
   static Dictionary<string, GameObject> roomGO = new Dictionary<string, GameObject>();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Unity.Profiling;
 
 namespace BestHTTP.Extensions
 {

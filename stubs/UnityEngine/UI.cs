@@ -1,0 +1,224 @@
+// Stand-in for Unity's UI, EventSystems, SceneManagement, Events and Analytics modules and for
+// TextMesh Pro: plain state holders, with Button and EventTrigger answering taps. Not Unity.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public abstract class UnityEventBase
+    {
+        public void RemoveAllListeners() => Clear();
+        protected abstract void Clear();
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
+        protected override void Clear() => listeners.Clear();
+        public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
+        protected override void Clear() => listeners.Clear();
+        public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) l(arg); }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public static class SceneManager
+    {
+        /// <summary>Loads at the end of the frame: every object not kept across loads is destroyed, then the host's builder for that name runs.</summary>
+        public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
+        public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.RequestScene(sceneName);
+        public static Scene GetActiveScene() => new Scene(Engine.activeScene);
+    }
+}
+
+namespace UnityEngine.Analytics
+{
+    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled }
+
+    public static class Analytics
+    {
+        public static AnalyticsResult CustomEvent(string customEventName)
+        {
+            Debug.Log("Analytics.CustomEvent " + customEventName);
+            return AnalyticsResult.Ok;
+        }
+        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        {
+            var parts = new List<string>();
+            foreach (var kv in eventData) parts.Add(kv.Key + "=" + kv.Value);
+            Debug.Log("Analytics.CustomEvent " + customEventName + " {" + string.Join(", ", parts) + "}");
+            return AnalyticsResult.Ok;
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { }
+
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current { get; set; }
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public GameObject pointerPress;
+        public GameObject pointerEnter;
+        public Vector2 position;
+        public int clickCount = 1;
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+
+    public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4 }
+
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
+    {
+        public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+        public List<Entry> triggers = new List<Entry>();
+
+        void Fire(EventTriggerType id, BaseEventData data)
+        {
+            foreach (var e in triggers.ToArray()) if (e.eventID == id) e.callback.Invoke(data);
+        }
+        public void OnPointerClick(PointerEventData eventData) => Fire(EventTriggerType.PointerClick, eventData);
+        public void OnPointerDown(PointerEventData eventData) => Fire(EventTriggerType.PointerDown, eventData);
+        public void OnPointerUp(PointerEventData eventData) => Fire(EventTriggerType.PointerUp, eventData);
+        public void OnPointerEnter(PointerEventData eventData) => Fire(EventTriggerType.PointerEnter, eventData);
+        public void OnPointerExit(PointerEventData eventData) => Fire(EventTriggerType.PointerExit, eventData);
+    }
+}
+
+namespace UnityEngine
+{
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode;
+        public Camera worldCamera;
+        public int sortingOrder;
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1;
+        public bool interactable = true;
+        public bool blocksRaycasts = true;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.EventSystems;
+
+    public abstract class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+        public RectTransform rectTransform => transform as RectTransform;
+    }
+
+    public class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1;
+        public bool preserveAspect;
+        public void SetNativeSize() { }
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        public Texture texture;
+    }
+
+    public class Text : MaskableGraphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+        public Graphic targetGraphic;
+        public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public class ButtonClickedEvent : Events.UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (interactable && isActiveAndEnabled) onClick.Invoke();
+        }
+    }
+
+    public class Toggle : Selectable
+    {
+        public bool isOn;
+    }
+
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public ScaleMode uiScaleMode;
+        public Vector2 referenceResolution = new Vector2(800, 600);
+        public float matchWidthOrHeight;
+    }
+}
+
+namespace TMPro
+{
+    using UnityEngine;
+    using UnityEngine.UI;
+
+    public enum TextAlignmentOptions { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+
+    public abstract class TMP_Text : MaskableGraphic
+    {
+        public string text = "";
+        public float fontSize = 36;
+        public TextAlignmentOptions alignment;
+        public void SetText(string value) => text = value;
+    }
+
+    public class TextMeshProUGUI : TMP_Text { }
+    public class TextMeshPro : TMP_Text { }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>Each test starts from a new world: no objects, scenes or prefs, and the game's statics as at load.</summary>
+    public abstract class World
+    {
+        protected World() => Reset();
+
+        /// <summary>An app start on a fresh device.</summary>
+        protected static void Reset()
+        {
+            Engine.Reset();
+            ResetStatics(typeof(UserData).Assembly);
+        }
+
+        /// <summary>A new start of the app on the same device: the files stay, memory is new.</summary>
+        protected static void Restart()
+        {
+            string data = Application.persistentDataPath;
+            Reset();
+            Application.persistentDataPath = data;
+        }
+
+        static System.Collections.Generic.List<(FieldInfo field, object value)> snapshot;
+
+        /// <summary>Puts every static field of the game back to its value at load; collections come back as new copies.</summary>
+        static void ResetStatics(Assembly assembly)
+        {
+            if (snapshot == null)
+            {
+                snapshot = new System.Collections.Generic.List<(FieldInfo, object)>();
+                foreach (var type in assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+                {
+                    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                    foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                        if (!f.IsLiteral && !f.IsInitOnly) snapshot.Add((f, f.GetValue(null)));
+                }
+            }
+            foreach (var (f, value) in snapshot)
+                f.SetValue(null, value is System.Collections.IEnumerable && !(value is string) && value.GetType().IsGenericType
+                    ? Activator.CreateInstance(value.GetType(), value)
+                    : value is Array arr ? arr.Clone() : value);
+        }
+
+        /// <summary>A new object with the components, under parent when given; its scripts wake at once unless inside Engine.Build.</summary>
+        protected static GameObject Make(string name, Transform parent = null, params Type[] components)
+        {
+            var go = new GameObject(name);
+            if (parent != null) go.transform.SetParent(parent, false);
+            foreach (var t in components) go.AddComponent(t);
+            return go;
+        }
+
+        protected static GameObject Named(string name) => Engine.AllObjects().FirstOrDefault(g => g.name == name);
+        protected static int Count(string name) => Engine.AllObjects().Count(g => g.name == name);
+        protected static bool Logged(string text) => Engine.Log.Any(l => l.Contains(text));
+    }
+}
