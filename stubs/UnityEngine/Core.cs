@@ -332,6 +332,13 @@ namespace UnityEngine
         public static int sleepTimeout;
     }
 
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier = "a1b2c3d4e5f60718";
+        public static string deviceModel = "Android Phone";
+        public static string operatingSystem = "Android OS 13 / API-33";
+    }
+
     public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public class Texture : Object
@@ -347,8 +354,15 @@ namespace UnityEngine
         internal byte[] data = Array.Empty<byte>();
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-        /// <summary>Keeps the bytes as the image; true when there are any.</summary>
-        public bool LoadImage(byte[] bytes) { data = bytes ?? Array.Empty<byte>(); return data.Length > 0; }
+        /// <summary>Keeps the bytes as the image and takes its size from a PNG header; other data gives Unity's 8x8 error image and false.</summary>
+        public bool LoadImage(byte[] bytes)
+        {
+            data = bytes ?? Array.Empty<byte>();
+            bool png = data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[12] == (byte)'I' && data[13] == (byte)'H';
+            width = png ? data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19] : 8;
+            height = png ? data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23] : 8;
+            return png;
+        }
         public byte[] EncodeToJPG(int quality = 75) => Encode("JPG");
         public byte[] EncodeToPNG() => Encode("PNG");
         byte[] Encode(string kind) => data.Length > 0 ? data : System.Text.Encoding.ASCII.GetBytes(kind + " " + width + "x" + height);

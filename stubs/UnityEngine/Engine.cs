@@ -28,6 +28,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
+        static readonly System.Collections.Concurrent.ConcurrentQueue<Action> later = new System.Collections.Concurrent.ConcurrentQueue<Action>();
         static string pendingScene;
         internal static string activeScene = "";
         static int deferDepth;
@@ -49,6 +50,10 @@ namespace UnityEngine
             AudioListener.volume = 1f;
             Screen.width = 1080; Screen.height = 1920;
             DG.Tweening.DOTween.Clear();
+            while (later.TryDequeue(out _)) { }
+            Android.UnityBridge.Reset();
+            GWADSDK.Reset();
+            TalkingDataPlugin.Sent.Clear();
         }
 
         // ---------------------------------------------------------------- host API
@@ -98,6 +103,7 @@ namespace UnityEngine
             foreach (var mb in Behaviours().ToArray())
                 if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) CallMessage(mb, "Update");
             RunInvokes();
+            for (int n = later.Count; n > 0 && later.TryDequeue(out var action); n--) Guard(action);
             ResumeCoroutines(false);
             DG.Tweening.DOTween.Tick(Time.deltaTime);
             foreach (var mb in Behaviours().ToArray())
@@ -153,6 +159,17 @@ namespace UnityEngine
             }
             return false;
         }
+
+        /// <summary>Runs the action on the main thread in the next frame (from any thread).</summary>
+        public static void Later(Action action) => later.Enqueue(action);
+
+        /// <summary>What the Java side's UnitySendMessage does: the message reaches the named active object on a later frame.</summary>
+        public static void UnitySendMessage(string objectName, string methodName, string message) => Later(() =>
+        {
+            var go = GameObject.Find(objectName);
+            if (go == null) Debug.LogWarning("UnitySendMessage: object " + objectName + " not found");
+            else go.SendMessage(methodName, message, SendMessageOptions.DontRequireReceiver);
+        });
 
         public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused);
         public static void Focus(bool focused) => Broadcast("OnApplicationFocus", focused);

@@ -61,6 +61,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Engine.Clone(original, parent);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType<Object>().FirstOrDefault(type.IsInstanceOfType);
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var list = new List<T>();
@@ -139,6 +140,18 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type t)
         {
+            if (t == typeof(RectTransform))
+            {
+                // A UI object: the Transform becomes a RectTransform, keeping its place in the tree.
+                if (components[0] is RectTransform rt) return rt;
+                var old = transform;
+                var ui = new RectTransform { gameObject = this, parentValue = old.parentValue, localPosition = old.localPosition, localScale = old.localScale, localRotation = old.localRotation };
+                ui.children.AddRange(old.children);
+                foreach (var child in old.children) child.parentValue = ui;
+                if (old.parentValue != null) old.parentValue.children[old.parentValue.children.IndexOf(old)] = ui;
+                components[0] = ui;
+                return ui;
+            }
             var c = (Component)Activator.CreateInstance(t, true);
             c.gameObject = this;
             components.Add(c);

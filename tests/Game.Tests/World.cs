@@ -31,7 +31,7 @@ namespace Game.Tests
 
         static System.Collections.Generic.List<(FieldInfo field, object value)> snapshot;
 
-        /// <summary>Puts every static field of the game back to its value at load; collections come back as new copies.</summary>
+        /// <summary>Puts every static field of the game back to its value at load; collections come back as new deep copies.</summary>
         static void ResetStatics(Assembly assembly)
         {
             if (snapshot == null)
@@ -46,7 +46,7 @@ namespace Game.Tests
             }
             foreach (var (f, value) in snapshot)
                 f.SetValue(null, value is System.Collections.IEnumerable && !(value is string) && value.GetType().IsGenericType
-                    ? Activator.CreateInstance(value.GetType(), value)
+                    ? Newtonsoft.Json.JsonConvert.DeserializeObject(Newtonsoft.Json.JsonConvert.SerializeObject(value), value.GetType())
                     : value is Array arr ? arr.Clone() : value);
         }
 
@@ -57,6 +57,19 @@ namespace Game.Tests
             if (parent != null) go.transform.SetParent(parent, false);
             foreach (var t in components) go.AddComponent(t);
             return go;
+        }
+
+        /// <summary>Steps frames until the condition holds, giving background work (HTTP) real time; false after the seconds.</summary>
+        protected static bool WaitFor(Func<bool> condition, double seconds = 10)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > end) return false;
+                Engine.Step();
+                System.Threading.Thread.Sleep(1);
+            }
+            return true;
         }
 
         protected static GameObject Named(string name) => Engine.AllObjects().FirstOrDefault(g => g.name == name);

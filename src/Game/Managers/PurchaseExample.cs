@@ -152,7 +152,7 @@ namespace Game.Managers
             GameIAPManager.RestorePurchase((p) =>
             {
                 ClearOutput();
-                LogOutput(string.Format("Got RestorePurchase ID list {0}", p));
+                LogOutput(string.Format("Got RestorePurchase ID list {0}", string.Join(",", p)));
                 RefreshItems();
             });
         }
