@@ -87,6 +87,8 @@ public class GetItemController : LayoutController
     
     private void OnClickEvent()
     {
+        // A tap with this item's synthesis partner selected combines the two.
+        ItemSynthesis();
         // Reads popItemNumber when tapped, not the number passed to ChangeImage.
         OnClickItemImageChange(gameManager.popItemNumber);
     }

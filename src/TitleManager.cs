@@ -129,7 +129,8 @@ public class TitleManager : LayoutController
 
     public void OpenPopupReview()
     {
-        
+        GameObject popup = Instantiate(Resources.Load("Prefabs/Popup/Popup_Review")) as GameObject;
+        popup.transform.SetParent(this.popup.transform, false);
     }
 
 }

@@ -544,6 +544,11 @@ namespace UnityEngine
                     if (f.IsInitOnly || engineFields.Contains(f.Name) && f.DeclaringType.Assembly == typeof(Engine).Assembly) continue;
                     bool engineType = f.DeclaringType.Assembly == typeof(Engine).Assembly;
                     if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (f.GetValue(src) is Events.UnityEventBase evt && f.GetValue(dst) is Events.UnityEventBase copy)
+                    {
+                        foreach (var (target, method) in evt.persistent) copy.persistent.Add(((Object)Remap(target, map), method));
+                        continue;
+                    }
                     if (!Serializable(f.FieldType, engineType)) continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }
@@ -552,8 +557,7 @@ namespace UnityEngine
 
         static bool Serializable(Type t, bool engineType)
         {
-            if (typeof(Delegate).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t) && !engineType) return false;
-            if (typeof(Events.UnityEventBase).IsAssignableFrom(t)) return false;
+            if (typeof(Delegate).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t)) return false;
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray) return Serializable(t.GetElementType(), engineType);
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0], engineType);

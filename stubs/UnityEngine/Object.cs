@@ -188,24 +188,27 @@ namespace UnityEngine
             foreach (Transform child in transform) child.gameObject.BroadcastMessage(methodName, value);
         }
 
+        /// <summary>An active object by name; "a/b" is a path below an object named a, "/a/b" below a root.</summary>
         public static GameObject Find(string name)
         {
-            foreach (var root in Engine.Roots())
+            if (!name.Contains("/"))
             {
-                if (!root.activeInHierarchy) continue;
-                if (!name.Contains("/"))
+                foreach (var root in Engine.Roots())
                 {
                     var hit = FindActive(root.transform, name);
                     if (hit != null) return hit.gameObject;
                 }
-                else
-                {
-                    string path = name.TrimStart('/');
-                    int cut = path.IndexOf('/');
-                    if (root.name != path.Substring(0, cut)) continue;
-                    var t = root.transform.Find(path.Substring(cut + 1));
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
+                return null;
+            }
+            bool rooted = name.StartsWith("/");
+            string path = name.TrimStart('/');
+            int cut = path.IndexOf('/');
+            string first = path.Substring(0, cut);
+            foreach (var go in rooted ? Engine.Roots() : Engine.AllObjects())
+            {
+                if (go.name != first || !go.activeInHierarchy) continue;
+                var t = go.transform.Find(path.Substring(cut + 1));
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
             return null;
         }
@@ -315,13 +318,14 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
+        /// <summary>The object itself is always searched; its children only while active unless includeInactive.</summary>
         internal new T GetComponentInChildren<T>(bool includeInactive)
         {
-            if (!includeInactive && !gameObject.activeInHierarchy) return default;
             var own = gameObject.GetComponent<T>();
             if (own != null) return own;
             foreach (var c in children)
             {
+                if (!includeInactive && !c.gameObject.activeInHierarchy) continue;
                 var hit = c.GetComponentInChildren<T>(includeInactive);
                 if (hit != null) return hit;
             }

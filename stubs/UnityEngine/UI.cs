@@ -10,8 +10,23 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
+        /// <summary>Calls set up in the editor (here: by the host's scene builder); a copied object calls its own copies.</summary>
+        internal readonly List<(Object target, string method)> persistent = new List<(Object, string)>();
+
+        /// <summary>What the inspector's onClick list does: call target's method by name.</summary>
+        public void AddPersistentListener(Object target, string methodName) => persistent.Add((target, methodName));
         public void RemoveAllListeners() => Clear();
         protected abstract void Clear();
+        protected void InvokePersistent()
+        {
+            foreach (var (target, method) in persistent.ToArray())
+            {
+                if (target == null) continue;
+                var m = target.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public, null, Type.EmptyTypes, null);
+                if (m == null) throw new MissingMethodException(target.GetType().Name, method);
+                m.Invoke(target, null);
+            }
+        }
     }
 
     public class UnityEvent : UnityEventBase
@@ -20,7 +35,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
         protected override void Clear() => listeners.Clear();
-        public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+        public void Invoke() { InvokePersistent(); foreach (var l in listeners.ToArray()) l(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
@@ -29,7 +44,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
         public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         protected override void Clear() => listeners.Clear();
-        public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) l(arg); }
+        public void Invoke(T0 arg) { InvokePersistent(); foreach (var l in listeners.ToArray()) l(arg); }
     }
 }
 

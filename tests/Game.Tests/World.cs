@@ -72,6 +72,32 @@ namespace Game.Tests
             return true;
         }
 
+        /// <summary>Registers every scene and prefab of the host and plays the boot scene until the title is up.</summary>
+        protected static void BootToTitle()
+        {
+            Host.Scenes.RegisterAll();
+            Engine.LoadSceneNow("Boot");
+            Assert.True(Engine.RunUntil(() => GameObject.Find("TitleManager") != null, 60));
+            Engine.RunSeconds(0.5f);
+        }
+
+        /// <summary>Boots, then loads the scene and lets its layout start.</summary>
+        protected static void Enter(string scene)
+        {
+            BootToTitle();
+            Engine.LoadSceneNow(scene);
+            Engine.RunSeconds(0.5f);
+        }
+
+        protected static bool Tap(string name)
+        {
+            var go = GameObject.Find(name);
+            Assert.True(go != null, name + " is not on screen");
+            return Engine.Tap(go);
+        }
+
+        protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+
         protected static GameObject Named(string name) => Engine.AllObjects().FirstOrDefault(g => g.name == name);
         protected static int Count(string name) => Engine.AllObjects().Count(g => g.name == name);
         protected static bool Logged(string text) => Engine.Log.Any(l => l.Contains(text));
