@@ -78,13 +78,26 @@ namespace Game.Tests
             Engine.RunSeconds(0.5f);
         }
 
+        /// <summary>The active part by name, looked up first where the player sees it: popup, close-ups, then the room.</summary>
+        protected static GameObject Part(string name)
+        {
+            foreach (var layer in new[] { Game.popup, Game.detail2, Game.detail, Game.room })
+            {
+                var hit = layer.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == name);
+                if (hit != null) return hit.gameObject;
+            }
+            return GameObject.Find(name);
+        }
+
         /// <summary>Waits out the tap guards, taps the part and lets the frame run.</summary>
         protected static void Touch(string part, int times = 1)
         {
             for (int i = 0; i < times; i++)
             {
                 Engine.RunSeconds(i == 0 ? 1.05f : 0.1f);
-                Assert.True(Tap(part), part + " did not answer");
+                var go = Part(part);
+                Assert.True(go != null, part + " is not on screen");
+                Assert.True(Engine.Tap(go), part + " did not answer");
                 Engine.Step();
             }
         }
@@ -121,6 +134,6 @@ namespace Game.Tests
         protected static string Text(string id) => GameObject.Find("TapTextSetting").GetComponent<TapTextSetting>().GetTapTextData(id).text;
         protected static string Room => Game.room.transform.Cast<Transform>().Single().name;
         protected static string Detail => Game.detail.transform.Cast<Transform>().Select(t => t.name).SingleOrDefault();
-        protected static bool Shown(string part) => GameObject.Find(part) != null;
+        protected static bool Shown(string part) => Part(part) != null;
     }
 }
