@@ -271,7 +271,7 @@ namespace Host
             });
         }
 
-        /// <summary>A room or close-up prefab: the controller on the root and one sprite per named part (a leading '-' starts it hidden).</summary>
+        /// <summary>A room or close-up prefab: the controller on the root and one sprite per named part (a leading '-' starts it hidden, "+Animator" adds one).</summary>
         public static void RegisterRoom<T>(string path, params string[] parts) where T : Component
         {
             Engine.RegisterPrefab(path, () =>
@@ -280,10 +280,11 @@ namespace Host
                 root.AddComponent<T>();
                 foreach (var part in parts)
                 {
-                    var names = part.TrimStart('-').Split('/');
+                    var names = part.TrimStart('-').Split('+')[0].Split('/');
                     Transform parent = root.transform;
                     foreach (var n in names)
                         parent = parent.Find(n) ?? Make(n, parent, typeof(SpriteRenderer)).transform;
+                    if (part.EndsWith("+Animator")) parent.gameObject.AddComponent<Animator>();
                     if (part.StartsWith("-")) parent.gameObject.SetActive(false);
                 }
                 return root;
