@@ -191,7 +191,6 @@ namespace Game.Tests
 
     public class TweenTests : World
     {
-        static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.05f, expected + " != " + actual);
 
         [Fact]
         public void SequenceCallbacksAndTweensKeepTheirTimes()
@@ -235,7 +234,6 @@ namespace Game.Tests
 
     public class SmallPartsTests : World
     {
-        static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.05f, expected + " != " + actual);
 
         [Fact]
         public void ButtonActionShrinksWhilePressed()

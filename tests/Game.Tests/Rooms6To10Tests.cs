@@ -204,7 +204,6 @@ namespace Game.Tests
         [Fact]
         public void HangarBlackLightAndTheEscape()
         {
-            Engine.RegisterScene("MangaScene", () => Make("CanvasManga"));
             EnterRoom(9);
             Assert.True(UserData.GetFlag("FirstVisitR9"));
             Touch("WhiteCat1");
@@ -232,6 +231,9 @@ namespace Game.Tests
             Touch("EscapePod");
             Assert.True(UserData.GetFlag("GameClear"));
             Assert.True(Engine.RunUntil(() => Scene == "MangaScene", 60));
+            Engine.RunSeconds(0.5f);
+            Assert.NotNull(GameObject.Find("CanvasManga/Ending"));
+            Assert.Null(GameObject.Find("CanvasManga/Opening"));
         }
     }
 

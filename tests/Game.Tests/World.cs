@@ -98,6 +98,8 @@ namespace Game.Tests
 
         protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
+        protected static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.05f, expected + " != " + actual);
+
         protected static GameObject Named(string name) => Engine.AllObjects().FirstOrDefault(g => g.name == name);
         protected static int Count(string name) => Engine.AllObjects().Count(g => g.name == name);
         protected static bool Logged(string text) => Engine.Log.Any(l => l.Contains(text));
