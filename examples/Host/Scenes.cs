@@ -242,7 +242,6 @@ namespace Host
             });
             Popup<Tutorial1Controller>("Popup_Tutorial1", (c, t) =>
             {
-                t.GetComponent<Image>().raycastTarget = true;
                 t.gameObject.AddComponent<Button>().onClick.AddPersistentListener(c, "OnClickTutorial");
                 UI("Tutorial1", t, typeof(Image));
                 Inactive(UI("Tutorial2", t, typeof(Image)));

@@ -12,7 +12,7 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InQuart, OutQuart, InOutQuart, InExpo, OutExpo, InOutExpo, InBack, OutBack, InOutBack }
+    public enum Ease { Unset, Linear, OutQuad, InCubic }
     public enum LoopType { Restart, Yoyo, Incremental }
     public enum LogBehaviour { Default, Verbose, ErrorsOnly }
 
@@ -23,11 +23,10 @@ namespace DG.Tweening
         internal Ease ease = Ease.OutQuad;
         internal int loops = 1;
         internal LoopType loopType;
-        internal bool relative, started, playing = true, isSequenced;
-        internal TweenCallback onStart, onComplete, onUpdate, onKill;
+        internal bool relative, started;
+        internal TweenCallback onStart, onComplete;
         float waited, elapsed;
-        public bool active { get; internal set; } = true;
-        public object id;
+        internal bool active = true;
 
         internal virtual void Startup() { }
         internal abstract void Apply(float position, float eased);
@@ -37,7 +36,6 @@ namespace DG.Tweening
         internal bool Tick(float dt)
         {
             if (!active) return true;
-            if (!playing) return false;
             if (waited < delay)
             {
                 waited += dt;
@@ -47,7 +45,6 @@ namespace DG.Tweening
             if (!started) Begin();
             elapsed += dt;
             GotoElapsed(elapsed);
-            onUpdate?.Invoke();
             if (elapsed >= Total) { Finish(); return true; }
             return false;
         }
@@ -75,29 +72,12 @@ namespace DG.Tweening
         {
             active = false;
             onComplete?.Invoke();
-            onKill?.Invoke();
-        }
-
-        public void Kill(bool complete = false)
-        {
-            if (!active) return;
-            if (complete && started) GotoElapsed(Total);
-            active = false;
-            if (complete) onComplete?.Invoke();
-            onKill?.Invoke();
         }
     }
 
     /// <summary>A value tween between the getter's start value and an end value.</summary>
-    public class Tweener : Tween
+    public abstract class Tweener : Tween
     {
-        readonly Action startup;
-        readonly Action<float> apply;
-
-        internal Tweener(Action startup, Action<float> apply) { this.startup = startup; this.apply = apply; }
-        internal override void Startup() => startup();
-        internal override void Apply(float position, float eased) => apply(eased);
-
         internal static TweenerCore<T> Make<T>(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
         {
             var core = new TweenerCore<T>();
@@ -113,7 +93,6 @@ namespace DG.Tweening
         T from, to, end;
         DOGetter<T> getter; DOSetter<T> setter; Func<T, T, float, T> lerp; Func<T, T, T> add;
 
-        internal TweenerCore() : base(null, null) { }
         internal void Init(DOGetter<T> g, DOSetter<T> s, T e, Func<T, T, float, T> l, Func<T, T, T> a) { getter = g; setter = s; end = e; lerp = l; add = a; }
         internal override void Startup()
         {
@@ -134,7 +113,6 @@ namespace DG.Tweening
         internal void Add(float at, Tween t)
         {
             DOTween.Remove(t);
-            t.isSequenced = true;
             items.Add(new Item { at = at, tween = t });
             duration = Math.Max(duration, at + t.delay + t.Total);
         }
@@ -146,17 +124,6 @@ namespace DG.Tweening
 
         public Sequence Append(Tween t) { lastAppendAt = duration; Add(duration, t); return this; }
         public Sequence Join(Tween t) { Add(lastAppendAt, t); return this; }
-        public Sequence Insert(float atPosition, Tween t) { Add(atPosition, t); return this; }
-        public Sequence Prepend(Tween t)
-        {
-            float shift = t.delay + t.Total;
-            foreach (var i in items) i.at += shift;
-            duration += shift;
-            Add(0, t);
-            return this;
-        }
-        public Sequence AppendInterval(float interval) { duration += interval; return this; }
-        public Sequence AppendCallback(TweenCallback cb) { AddCallback(duration, cb); return this; }
         public Sequence InsertCallback(float atPosition, TweenCallback cb) { AddCallback(atPosition, cb); return this; }
 
         internal override void Apply(float position, float eased)
@@ -183,27 +150,12 @@ namespace DG.Tweening
     public static class DOTween
     {
         static readonly List<Tween> tweens = new List<Tween>();
-        public static bool defaultAutoPlay = true;
-
         public static void Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null) { }
         public static Sequence Sequence() { var s = new Sequence(); Add(s); return s; }
         public static TweenerCore<float> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
             Tweener.Make(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b);
         public static TweenerCore<Vector3> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) =>
             Tweener.Make(getter, setter, endValue, duration, Vector3.LerpUnclamped, (a, b) => a + b);
-        public static TweenerCore<Vector2> To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration) =>
-            Tweener.Make(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b);
-        public static TweenerCore<Color> To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration) =>
-            Tweener.Make(getter, setter, endValue, duration, (a, b, t) => new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t), (a, b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a));
-
-        public static int Kill(object targetOrId, bool complete = false)
-        {
-            var hit = tweens.Where(t => Equals(t.target, targetOrId) || Equals(t.id, targetOrId)).ToArray();
-            foreach (var t in hit) t.Kill(complete);
-            return hit.Length;
-        }
-        public static int KillAll(bool complete = false) { var all = tweens.ToArray(); foreach (var t in all) t.Kill(complete); return all.Length; }
-        public static int TotalPlayingTweens() => tweens.Count(t => t.active && t.playing);
 
         internal static void Add(Tween t) { if (!tweens.Contains(t)) tweens.Add(t); }
         internal static void Remove(Tween t) => tweens.Remove(t);
@@ -227,29 +179,11 @@ namespace DG.Tweening
     {
         public static float Evaluate(Ease ease, float t)
         {
-            const float s = 1.70158f;
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1 - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1) / 2;
-                case Ease.InQuad: return t * t;
-                case Ease.Unset:
-                case Ease.OutQuad: return 1 - (1 - t) * (1 - t);
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - (float)Math.Pow(-2 * t + 2, 2) / 2;
                 case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1 - (float)Math.Pow(1 - t, 3);
-                case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - (float)Math.Pow(-2 * t + 2, 3) / 2;
-                case Ease.InQuart: return t * t * t * t;
-                case Ease.OutQuart: return 1 - (float)Math.Pow(1 - t, 4);
-                case Ease.InOutQuart: return t < 0.5f ? 8 * t * t * t * t : 1 - (float)Math.Pow(-2 * t + 2, 4) / 2;
-                case Ease.InExpo: return t == 0 ? 0 : (float)Math.Pow(2, 10 * t - 10);
-                case Ease.OutExpo: return t == 1 ? 1 : 1 - (float)Math.Pow(2, -10 * t);
-                case Ease.InOutExpo: return t == 0 || t == 1 ? t : t < 0.5f ? (float)Math.Pow(2, 20 * t - 10) / 2 : (2 - (float)Math.Pow(2, -20 * t + 10)) / 2;
-                case Ease.InBack: return (s + 1) * t * t * t - s * t * t;
-                case Ease.OutBack: return 1 + (s + 1) * (float)Math.Pow(t - 1, 3) + s * (float)Math.Pow(t - 1, 2);
-                default: return t;
+                default: return 1 - (1 - t) * (1 - t);
             }
         }
     }
@@ -260,18 +194,10 @@ namespace DG.Tweening
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; return t; }
         public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { t.relative = isRelative; return t; }
-        public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween => t;
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween => t;
-        public static T SetLink<T>(this T t, GameObject gameObject) where T : Tween => t;
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
-        public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
-        public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
-        public static bool IsActive(this Tween t) => t != null && t.active;
-        public static bool IsPlaying(this Tween t) => t.active && t.playing;
+        /// <summary>Tweens play as soon as they are made, so this only hands the tween on.</summary>
+        public static T Play<T>(this T t) where T : Tween => t;
     }
 
     public static class ShortcutExtensions
@@ -284,11 +210,9 @@ namespace DG.Tweening
         public static TweenerCore<float> DOFade(this UnityEngine.UI.Graphic target, float endValue, float duration) => Fade(target, () => target.color, c => target.color = c, endValue, duration);
         public static TweenerCore<float> DOFade(this CanvasGroup target, float endValue, float duration) => On(DOTween.To(() => target.alpha, x => target.alpha = x, endValue, duration), target);
         public static TweenerCore<float> DOFade(this AudioSource target, float endValue, float duration) => On(DOTween.To(() => target.volume, x => target.volume = x, endValue, duration), target);
-        public static TweenerCore<Color> DOColor(this SpriteRenderer target, Color endValue, float duration) => On(DOTween.To(() => target.color, c => target.color = c, endValue, duration), target);
         public static TweenerCore<Vector3> DOScale(this Transform target, Vector3 endValue, float duration) => On(DOTween.To(() => target.localScale, v => target.localScale = v, endValue, duration), target);
         public static TweenerCore<Vector3> DOScale(this Transform target, float endValue, float duration) => target.DOScale(new Vector3(endValue, endValue, endValue), duration);
         public static TweenerCore<Vector3> DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) => On(DOTween.To(() => target.localPosition, v => target.localPosition = v, endValue, duration), target);
         public static TweenerCore<Vector3> DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) => On(DOTween.To(() => target.position, v => target.position = v, endValue, duration), target);
-        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public enum TalkingDataAccountType { ANONYMOUS = 0, REGISTERED = 1, SINA_WEIBO = 2, QQ = 3, WEIXIN = 9, TYPE1 = 11 }
+public enum TalkingDataAccountType { ANONYMOUS = 0 }
 
 public class TalkingDataOrder
 {

@@ -13,7 +13,6 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero => new Vector2(0, 0);
-        public static Vector2 one => new Vector2(1, 1);
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
@@ -32,11 +31,6 @@ namespace UnityEngine
         public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
-        public static Vector3 up => new Vector3(0, 1, 0);
-        public static Vector3 down => new Vector3(0, -1, 0);
-        public static Vector3 left => new Vector3(-1, 0, 0);
-        public static Vector3 right => new Vector3(1, 0, 0);
-        public static Vector3 forward => new Vector3(0, 0, 1);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
@@ -47,19 +41,12 @@ namespace UnityEngine
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         internal static Vector3 Unscale(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
         public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
         public override bool Equals(object o) => o is Vector3 v && v == this;
         public override int GetHashCode() => (x, y, z).GetHashCode();
         public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
-    }
-
-    public struct Vector4
-    {
-        public float x, y, z, w;
-        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
     }
 
     public struct Quaternion
@@ -76,60 +63,17 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white => new Color(1, 1, 1, 1);
-        public static Color black => new Color(0, 0, 0, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
-        public static Color red => new Color(1, 0, 0, 1);
-        public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
         public static Color operator *(Color c, float d) => new Color(c.r * d, c.g * d, c.b * d, c.a * d);
         public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
         public static bool operator !=(Color x, Color y) => !(x == y);
-        public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
         public override bool Equals(object o) => o is Color c && c == this;
         public override int GetHashCode() => (r, g, b, a).GetHashCode();
         public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
-    public struct Color32
-    {
-        public byte r, g, b, a;
-        public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-    }
-
-    public struct Rect
-    {
-        public float x, y, width, height;
-        public Rect(float x, float y, float w, float h) { this.x = x; this.y = y; width = w; height = h; }
-    }
-
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
-        public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-        public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float Abs(float v) => Math.Abs(v);
-        public static float Min(float a, float b) => Math.Min(a, b);
-        public static float Max(float a, float b) => Math.Max(a, b);
-        public static int Min(int a, int b) => Math.Min(a, b);
-        public static int Max(int a, int b) => Math.Max(a, b);
-        public static float Sin(float f) => (float)Math.Sin(f);
-        public static float Cos(float f) => (float)Math.Cos(f);
-        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-        public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-        public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
-    }
-
-    public static class Random
-    {
-        static System.Random rng = new System.Random();
-        public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        public static float value => (float)rng.NextDouble();
-        public static void InitState(int seed) => rng = new System.Random(seed);
     }
 
     public static class Time
@@ -138,9 +82,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time;
-        public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
 
@@ -159,7 +100,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild => true;
         static void Write(string level, object message)
         {
             string line = "[" + level + "] " + message;
@@ -171,15 +111,13 @@ namespace UnityEngine
         public static void LogFormat(string format, params object[] args) => Write("Log", string.Format(format, args));
         public static void LogWarning(object message) => Write("Warning", message);
         public static void LogWarning(object message, Object context) => Write("Warning", message);
-        public static void LogWarningFormat(string format, params object[] args) => Write("Warning", string.Format(format, args));
         public static void LogError(object message) => Write("Error", message);
         public static void LogError(object message, Object context) => Write("Error", message);
         public static void LogErrorFormat(string format, params object[] args) => Write("Error", string.Format(format, args));
         public static void LogException(Exception exception) => Write("Exception", exception);
-        public static void Assert(bool condition, object message = null) { if (!condition) Write("Assert", message); }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage
     {
@@ -199,8 +137,6 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage;
         public static NetworkReachability internetReachability;
         public static bool isPlaying => true;
-        public static int targetFrameRate = -1;
-        public static bool runInBackground;
         /// <summary>Every URL the game asked to open.</summary>
         public static readonly List<string> OpenedURLs = new List<string>();
         static string dataPath;
@@ -214,8 +150,6 @@ namespace UnityEngine
             }
             set => dataPath = value;
         }
-        public static string temporaryCachePath => Path.Combine(persistentDataPath, "cache");
-        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
         internal static void ResetSettings()
         {
@@ -317,7 +251,6 @@ namespace UnityEngine
         }
         public static T[] LoadAll<T>(string path) where T : Object =>
             Engine.assets.Where(kv => kv.Key.StartsWith(path) && kv.Value is T).Select(kv => (T)kv.Value).ToArray();
-        public static void UnloadUnusedAssets() { }
     }
 
     public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
@@ -327,19 +260,12 @@ namespace UnityEngine
         public static int width = 1080;
         public static int height = 1920;
         public static ScreenOrientation orientation = ScreenOrientation.Portrait;
-        public static float dpi = 320;
-        public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft, autorotateToLandscapeRight;
-        public static int sleepTimeout;
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier = "a1b2c3d4e5f60718";
-        public static string deviceModel = "Android Phone";
-        public static string operatingSystem = "Android OS 13 / API-33";
     }
-
-    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public class Texture : Object
     {
@@ -366,7 +292,6 @@ namespace UnityEngine
         public byte[] EncodeToJPG(int quality = 75) => Encode("JPG");
         public byte[] EncodeToPNG() => Encode("PNG");
         byte[] Encode(string kind) => data.Length > 0 ? data : System.Text.Encoding.ASCII.GetBytes(kind + " " + width + "x" + height);
-        public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
     }
 
@@ -378,38 +303,23 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
     }
-
-    public class Material : Object { }
 
     public class Collider : Component { public bool enabled = true; }
     public class BoxCollider : Collider { }
-    public class BoxCollider2D : Collider { }
 
     public class Renderer : Component
     {
         public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName;
-        public Material material;
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
-    public class Camera : Behaviour
-    {
-        public static Camera main => Object.FindObjectOfType<Camera>();
-        public float orthographicSize = 5;
-        public Color backgroundColor;
-        public int cullingMask;
-        public float depth;
-    }
+    public class Camera : Behaviour { }
 
     public class Animator : Behaviour
     {
@@ -419,12 +329,7 @@ namespace UnityEngine
         public float speed = 1;
         public void SetBool(string name, bool value) { Parameters[name] = value; Calls.Add(name + "=" + value); }
         public bool GetBool(string name) => Parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetInteger(string name, int value) { Parameters[name] = value; Calls.Add(name + "=" + value); }
-        public void SetFloat(string name, float value) { Parameters[name] = value; Calls.Add(name + "=" + value); }
         public void SetTrigger(string name) => Calls.Add(name);
-        public void ResetTrigger(string name) { }
-        public void Play(string stateName) => Calls.Add("Play:" + stateName);
-        public void Play(string stateName, int layer, float normalizedTime) => Calls.Add("Play:" + stateName);
     }
 
     public class AudioClip : Object
@@ -436,17 +341,11 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public float pitch = 1;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
         float startedAt = -1;
         public bool isPlaying => startedAt >= 0 && clip != null && (loop || Time.time - startedAt < clip.length);
         public void Play() => startedAt = Time.time;
-        public void PlayOneShot(AudioClip c, float v = 1) { }
         public void Stop() => startedAt = -1;
-        public void Pause() => startedAt = -1;
-        public void UnPause() => startedAt = Time.time;
     }
 
     public class AudioListener : Behaviour

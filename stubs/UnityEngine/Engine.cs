@@ -34,7 +34,7 @@ namespace UnityEngine
         static int deferDepth;
         static readonly List<GameObject> deferred = new List<GameObject>();
 
-        class Invocation { public MonoBehaviour mb; public string method; public float at; public float repeat; }
+        class Invocation { public MonoBehaviour mb; public string method; public float at; }
 
         /// <summary>Empties the world: objects, scenes, prefabs, time, log, PlayerPrefs and DOTween.</summary>
         public static void Reset()
@@ -134,7 +134,7 @@ namespace UnityEngine
         public static bool Tap(GameObject go)
         {
             if (go == null || !go.activeInHierarchy) return false;
-            var data = new PointerEventData(EventSystem.current) { pointerPress = go, pointerEnter = go };
+            var data = new PointerEventData(EventSystem.current) { pointerPress = go };
             bool any = Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             any |= Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
             any |= Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
@@ -144,8 +144,6 @@ namespace UnityEngine
         /// <summary>A finger going down on the object and staying there.</summary>
         public static bool Press(GameObject go) => go.activeInHierarchy && Send<IPointerDownHandler>(go, h => h.OnPointerDown(new PointerEventData(EventSystem.current) { pointerPress = go }));
         public static bool Release(GameObject go) => go.activeInHierarchy && Send<IPointerUpHandler>(go, h => h.OnPointerUp(new PointerEventData(EventSystem.current) { pointerPress = go }));
-        public static void PointerEnter(GameObject go) => Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(new PointerEventData(EventSystem.current)));
-        public static void PointerExit(GameObject go) => Send<IPointerExitHandler>(go, h => h.OnPointerExit(new PointerEventData(EventSystem.current)));
 
         static bool Send<T>(GameObject go, Action<T> call) where T : class
         {
@@ -370,17 +368,16 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- invoke
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float repeat) =>
-            invokes.Add(new Invocation { mb = mb, method = method, at = Time.time + delay, repeat = repeat });
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay) =>
+            invokes.Add(new Invocation { mb = mb, method = method, at = Time.time + delay });
         internal static void CancelInvoke(MonoBehaviour mb, string method) =>
             invokes.RemoveAll(i => i.mb == (object)mb && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour mb, string method) => invokes.Any(i => i.mb == (object)mb && i.method == method);
 
         static void RunInvokes()
         {
             foreach (var inv in invokes.Where(i => i.at <= Time.time).ToArray())
             {
-                if (inv.repeat >= 0) inv.at += Math.Max(inv.repeat, FrameTime); else invokes.Remove(inv);
+                invokes.Remove(inv);
                 if (!inv.mb.destroyed) CallMessage(inv.mb, inv.method);
             }
         }

@@ -15,8 +15,6 @@ namespace UnityEngine.Events
 
         /// <summary>What the inspector's onClick list does: call target's method by name.</summary>
         public void AddPersistentListener(Object target, string methodName) => persistent.Add((target, methodName));
-        public void RemoveAllListeners() => Clear();
-        protected abstract void Clear();
         protected void InvokePersistent()
         {
             foreach (var (target, method) in persistent.ToArray())
@@ -33,8 +31,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        protected override void Clear() => listeners.Clear();
         public void Invoke() { InvokePersistent(); foreach (var l in listeners.ToArray()) l(); }
     }
 
@@ -42,42 +38,30 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        protected override void Clear() => listeners.Clear();
         public void Invoke(T0 arg) { InvokePersistent(); foreach (var l in listeners.ToArray()) l(arg); }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
-
     public static class SceneManager
     {
         /// <summary>Loads at the end of the frame: every object not kept across loads is destroyed, then the host's builder for that name runs.</summary>
         public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.RequestScene(sceneName);
         public static Scene GetActiveScene() => new Scene(Engine.activeScene);
     }
 }
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled }
-
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName)
-        {
-            Debug.Log("Analytics.CustomEvent " + customEventName);
-            return AnalyticsResult.Ok;
-        }
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        public static void CustomEvent(string customEventName) => Debug.Log("Analytics.CustomEvent " + customEventName);
+        public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             var parts = new List<string>();
             foreach (var kv in eventData) parts.Add(kv.Key + "=" + kv.Value);
             Debug.Log("Analytics.CustomEvent " + customEventName + " {" + string.Join(", ", parts) + "}");
-            return AnalyticsResult.Ok;
         }
     }
 }
@@ -100,9 +84,6 @@ namespace UnityEngine.EventSystems
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public GameObject pointerPress;
-        public GameObject pointerEnter;
-        public Vector2 position;
-        public int clickCount = 1;
     }
 
     public interface IEventSystemHandler { }
@@ -138,20 +119,11 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
-    public class Canvas : Behaviour
-    {
-        public RenderMode renderMode;
-        public Camera worldCamera;
-        public int sortingOrder;
-    }
+    public class Canvas : Behaviour { }
 
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 }
 
@@ -162,36 +134,27 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
-        public bool preserveAspect;
         public void SetNativeSize() { }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         public Texture texture;
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
-        public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -205,16 +168,8 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable
-    {
-        public bool isOn;
-    }
-
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public ScaleMode uiScaleMode;
-        public Vector2 referenceResolution = new Vector2(800, 600);
         public float matchWidthOrHeight;
     }
 }
@@ -224,16 +179,10 @@ namespace TMPro
     using UnityEngine;
     using UnityEngine.UI;
 
-    public enum TextAlignmentOptions { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
-
-    public abstract class TMP_Text : MaskableGraphic
+    public abstract class TMP_Text : Graphic
     {
         public string text = "";
-        public float fontSize = 36;
-        public TextAlignmentOptions alignment;
-        public void SetText(string value) => text = value;
     }
 
     public class TextMeshProUGUI : TMP_Text { }
-    public class TextMeshPro : TMP_Text { }
 }

@@ -50,14 +50,8 @@ namespace Game.Tests
                     : value is Array arr ? arr.Clone() : value);
         }
 
-        /// <summary>A new object with the components, under parent when given; its scripts wake at once unless inside Engine.Build.</summary>
-        protected static GameObject Make(string name, Transform parent = null, params Type[] components)
-        {
-            var go = new GameObject(name);
-            if (parent != null) go.transform.SetParent(parent, false);
-            foreach (var t in components) go.AddComponent(t);
-            return go;
-        }
+        /// <summary>A new object with the components, under parent when given (the host's builder).</summary>
+        protected static GameObject Make(string name, Transform parent = null, params Type[] components) => Host.Scenes.Make(name, parent, components);
 
         /// <summary>Steps frames until the condition holds, giving background work (HTTP) real time; false after the seconds.</summary>
         protected static bool WaitFor(Func<bool> condition, double seconds = 10)
