@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using com.norriria.fenlera.webview;
 using UnityEngine;
 
 namespace Host
@@ -22,6 +24,7 @@ namespace Host
             Until("the title", () => GameObject.Find("TitleManager") != null);
             Engine.RunSeconds(1);
             ShowScreen("title");
+            ShowPromotionPanel();
             Tap("ButtonStart");
             Engine.RunSeconds(1);
 
@@ -58,6 +61,25 @@ namespace Host
 
             Application.Quit();
             Console.WriteLine("Saved to " + Application.persistentDataPath);
+        }
+
+        /// <summary>
+        /// Online, the promotion panel opens 2 s after launch and fills from the ad server in real time;
+        /// with the server stand-in up (BESTHTTP_SERVER), prints it once its items show.
+        /// </summary>
+        static void ShowPromotionPanel()
+        {
+            Engine.RunSeconds(1.5f);
+            var panel = UnityEngine.Object.FindObjectOfType<SimpleWebview>();
+            for (int i = 0; i < 3000 && panel != null
+                && (panel.ItemContents.childCount == 0 || panel.ItemContents.Cast<Transform>().Any(t => !t.gameObject.activeSelf)); i++)
+            {
+                Thread.Sleep(1);
+                Engine.Step();
+            }
+            if (panel == null) return;
+            ShowScreen("promotion panel");
+            foreach (Transform item in panel.ItemContents) Console.WriteLine(item.name);
         }
 
         static void Until(string what, Func<bool> condition)

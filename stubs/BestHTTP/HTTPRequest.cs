@@ -1,5 +1,9 @@
 // Stand-in for BestHTTP (not on any package registry): a real HTTP GET over System.Net.Http with the
 // request's connect and processing timeouts; the callback runs on the main thread, on a later frame.
+// Setting: the environment variable BESTHTTP_SERVER (a base URL on this machine, e.g. http://127.0.0.1:8080)
+// sends every request there with the original host as the first path segment, so
+// https://www.adserver.example/ads/?p=1 goes to http://127.0.0.1:8080/www.adserver.example/ads/?p=1.
+// Unset, requests go where the code says.
 using System;
 using System.Net.Http;
 using System.Threading;
@@ -38,11 +42,13 @@ namespace BestHTTP
         public HTTPRequest Send()
         {
             State = HTTPRequestStates.Queued;
-            Task.Run(Fetch);
+            string server = Environment.GetEnvironmentVariable("BESTHTTP_SERVER");
+            var target = string.IsNullOrEmpty(server) ? Uri : new Uri(server.TrimEnd('/') + "/" + Uri.Host + Uri.PathAndQuery);
+            Task.Run(() => Fetch(target));
             return this;
         }
 
-        async Task Fetch()
+        async Task Fetch(Uri target)
         {
             HTTPResponse response = null;
             HTTPRequestStates state;
@@ -53,7 +59,7 @@ namespace BestHTTP
                 try
                 {
                     State = HTTPRequestStates.Processing;
-                    var reply = await client.GetAsync(Uri, cts.Token);
+                    var reply = await client.GetAsync(target, cts.Token);
                     response = new HTTPResponse { StatusCode = (int)reply.StatusCode, Data = await reply.Content.ReadAsByteArrayAsync(cts.Token) };
                     state = HTTPRequestStates.Finished;
                 }

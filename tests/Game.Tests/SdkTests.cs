@@ -148,6 +148,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheGameAppliesAndSavesTheFetchedAdConfig()
+        {
+            using var server = new LocalServer().Routed();
+            server.Answer = path => ("application/json", Encoding.UTF8.GetBytes(path == "/www.ads-portal.example/ads/"
+                ? "{\"cfg_show_rate\": \"3\", \"inst_interval\": \"120\"}" : "{}"));
+            BootToTitle();
+            Assert.True(WaitFor(() => GameAdManager.InstCounter == 3));
+            Assert.Equal(120, XPlayerPrefs.GetInt("inst_interval"));
+            Application.Quit();
+            Restart();
+            Assert.Equal(120, XPlayerPrefs.GetInt("inst_interval"));
+        }
+
+        [Fact]
         public void InterstitialCooldownNeedsMoreThanTheInterval()
         {
             Assert.False(Ads.CheckInterstitialTime());
@@ -294,7 +308,18 @@ namespace Game.Tests
             }
         }
 
-        public void Dispose() => listener.Close();
+        /// <summary>Points the game's HTTP requests at this server (BESTHTTP_SERVER) until disposed.</summary>
+        public LocalServer Routed()
+        {
+            Environment.SetEnvironmentVariable("BESTHTTP_SERVER", Url);
+            return this;
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
+            Environment.SetEnvironmentVariable("BESTHTTP_SERVER", null);
+        }
     }
 
     public class WebPromotionTests : World
@@ -337,35 +362,6 @@ namespace Game.Tests
             Engine.Build(() => view = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("GWWebview/WebviewPanel_portrait"))).GetComponent<SimpleWebview>());
             view.SetOnCloseListener(onClose);
             return view;
-        }
-
-        [Fact]
-        public void PanelShowsOneButtonPerItemAndClosesAfterItsCountdown()
-        {
-            using var server = new LocalServer();
-            // A PNG signature and IHDR chunk of a 600x250 image.
-            var png = new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 2, 88, 0, 0, 0, 250, 8, 6, 0, 0, 0 };
-            server.Answer = path => path.EndsWith(".png") ? ("image/png", png)
-                : ("application/json", Encoding.UTF8.GetBytes("{\"Items\":[{\"Link\":\"market://one\",\"Image\":\"" + server.Url + "1.png\"},{\"Link\":\"https://two\",\"Image\":\"" + server.Url + "2.png\"}]}"));
-            bool closed = false;
-            var view = OpenPanel(() => closed = true);
-            Assert.Equal("おすすめ人気ゲーム", view.TitleText.text);
-            view.ShowWebview(server.Url + "ads", false);
-
-            Assert.True(WaitFor(() => view.ItemContents.childCount == 2 && view.ItemContents.Cast<Transform>().All(t => t.gameObject.activeSelf)));
-            var first = view.ItemContents.GetChild(0).GetComponent<GViewButton>();
-            Assert.Equal("[WebBtn]market://one", first.name);
-            Assert.Equal(png, ((Texture2D)first.GetComponent<RawImage>().texture).EncodeToPNG());
-            Assert.Equal(new Vector2(800, 333), ((RectTransform)first.transform).sizeDelta);
-            Engine.RunSeconds(0.6f);
-            Engine.Tap(first.gameObject);
-            Assert.Equal(new[] { "market://one" }, Application.OpenedURLs);
-
-            Engine.RunSeconds(4.5f);
-            Assert.False(closed);
-            Engine.RunSeconds(1.5f);
-            Assert.True(closed);
-            Assert.True(view == null);
         }
 
         [Fact]
@@ -471,6 +467,34 @@ namespace Game.Tests
                 Application.Quit();
             }
             Assert.Equal(new[] { 4, 5, 6, 7 }, prompted);
+        }
+
+        [Fact]
+        public void AnOnlineLaunchShowsThePanelWithOneButtonPerItemUntilItsCountdownEnds()
+        {
+            using var server = new LocalServer().Routed();
+            // A PNG signature and IHDR chunk of a 600x250 image.
+            var png = new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 2, 88, 0, 0, 0, 250, 8, 6, 0, 0, 0 };
+            server.Answer = path => path.EndsWith(".png") ? ("image/png", png)
+                : ("application/json", Encoding.UTF8.GetBytes("{\"Items\":[{\"Link\":\"market://one\",\"Image\":\"https://www.adserver.example/1.png\"},{\"Link\":\"https://two\",\"Image\":\"https://www.adserver.example/2.png\"}]}"));
+            Host.Scenes.RegisterWebview();
+            Launch();
+            var view = UnityEngine.Object.FindObjectOfType<SimpleWebview>();
+            Assert.Equal("おすすめ人気ゲーム", view.TitleText.text);
+
+            Assert.True(WaitFor(() => view.ItemContents.childCount == 2 && view.ItemContents.Cast<Transform>().All(t => t.gameObject.activeSelf)));
+            var first = view.ItemContents.GetChild(0).GetComponent<GViewButton>();
+            Assert.Equal("[WebBtn]market://one", first.name);
+            Assert.Equal(png, ((Texture2D)first.GetComponent<RawImage>().texture).EncodeToPNG());
+            Assert.Equal(new Vector2(800, 333), ((RectTransform)first.transform).sizeDelta);
+            Engine.RunSeconds(0.6f);
+            Engine.Tap(first.gameObject);
+            Assert.Equal(new[] { "market://one" }, Application.OpenedURLs);
+
+            Engine.RunSeconds(4.5f);
+            Assert.False(view == null);
+            Engine.RunSeconds(1.5f);
+            Assert.True(view == null);
         }
 
         [Fact]
