@@ -115,6 +115,7 @@ public class DetailSaturnQuestController : LayoutController
     void Reset() {
         answer = new int[]{0,1,1,1,1};
         for (int i = 1; i <= answer.Length - 1; i++) {
+            UserData.SetSaturnQuestAnswer(i, answer[i]);
             roomGO["Dial"+i].transform.eulerAngles = new Vector3(0, 0, saturnRotate[answer[i]]);
         }
         isEpual = true;

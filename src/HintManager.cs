@@ -268,7 +268,7 @@ void OpenPopupShowMovie()
     popup.transform.SetParent(this.popup.transform, false);
 }
 
-void OpenPopupNoMovie()
+public void OpenPopupNoMovie()
 {
     var popup = Instantiate(Resources.Load("Prefabs/Popup/Popup_NoMovie")) as GameObject;
     popup.transform.SetParent(this.popup.transform, false);

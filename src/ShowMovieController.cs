@@ -45,7 +45,7 @@ public class ShowMovieController : LayoutController
         // The popup closes before any sound stops or the ad starts.
         Hide();
         
-        // Sound effects stop at once, and background music is stopped before the ad plays.
+        // Sound effects and background music fade out over 0.5 s as the ad starts.
         Sound.StopAllSE();
         Sound.StopBGM(0.5f);
         
@@ -60,6 +60,7 @@ public class ShowMovieController : LayoutController
         {
             Debug.Log("播放视频广告失败");
             GameAdManager.watchVideo = false;
+            GameObject.Find("HintManager").GetComponent<HintManager>().OpenPopupNoMovie();
         });
     }
 }

@@ -29,8 +29,7 @@ public class SoundPlayer : MonoBehaviour
 
     public void FadeOut(float fadeTime)
     {
-        audioSource.DOFade(audioSource.volume, fadeTime).SetEase(Ease.InCubic);
-        Stop();
+        audioSource.DOFade(0, fadeTime).SetEase(Ease.InCubic).OnComplete(Stop);
     }
 
     public void Stop()

@@ -85,8 +85,13 @@ namespace Game.Tests
             Assert.True(first);
             Assert.Equal(1, Count("BGM_title"));
 
+            var old = first.GetComponent<AudioSource>();
+            float volume = old.volume;
             Sound.PlayBGM("game");
-            Engine.Step();
+            Engine.RunSeconds(0.1f);
+            Assert.True(first);
+            Assert.InRange(old.volume, 0.01f, volume * 0.95f);
+            Engine.RunSeconds(0.2f);
             Assert.False(first);
             Assert.NotNull(GameObject.Find("BGM_game"));
             Assert.True(GameObject.Find("BGM_game").GetComponent<AudioSource>().loop);

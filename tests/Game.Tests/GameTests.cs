@@ -281,6 +281,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFailedVideoSaysSoAndTheHintStaysLocked()
+        {
+            Application.internetReachability = NetworkReachability.NotReachable;
+            Enter("HintScene");
+            Tap("ButtonHintSecond");
+            Engine.RunSeconds(0.2f);
+            Tap("ButtonShow");
+            Engine.Run(3);
+            Assert.Equal("ただいま見れる動画はありません\n時間をおいてから\n再度お試しください",
+                GameObject.Find("Popup_NoMovie(Clone)").transform.Find("Text").GetComponent<TextMeshProUGUI>().text);
+            Assert.False(UserData.GetFlag("HintSecondOpen_1"));
+            Assert.Null(GameObject.Find("HintSecond"));
+        }
+
+        [Fact]
         public void LockedPagesOpenAfterAVideo()
         {
             Enter("HintScene");

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -318,12 +319,17 @@ namespace Game.Tests
         public void WrongSaturnDialFailsAndARightOneIsKept()
         {
             Game_GiveSaturnAndOpenTheDial();
-            Touch("Dial1");
+            Touch("Dial1", 3);
+            Touch("Dial4", 3);
             Touch("ButtonOK");
             Assert.Equal(Text("QuestFailure"), TapText);
             Assert.False(UserData.GetFlag("SaturnQuestClear"));
+            Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { 1, 2, 3, 4 }.Select(UserData.GetSaturnQuestAnswer));
             ClosePopups();
-            Touch("Dial1", 3);
+            Touch("Dial1");
+            Assert.Equal(2, UserData.GetSaturnQuestAnswer(1));
+            Assert.Equal(-25f, Part("Dial1").transform.eulerAngles.z, 1);
+            Touch("Dial1", 2);
             Touch("Dial3", 1);
             Touch("Dial4", 2);
             Touch("ButtonOK");
