@@ -40,7 +40,7 @@ public class Room6Controller : LayoutController
     void ChangeImagesByFlag () {
         // A saved laser flag restores the dropped spot directly, without the tween.
         if (UserData.GetFlag("UseItemLaserGun")) {
-            roomGO["Saturn"].transform.localPosition = new Vector3(186, -300, -16);
+            roomGO["Saturn"].transform.localPosition = new Vector3(186, -300, -14);
         }
         // Runs after the position step so that a collected Saturn stays hidden.
         if (UserData.GetFlag("GetItemSaturn")) {

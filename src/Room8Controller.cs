@@ -80,7 +80,7 @@ public class Room8Controller : LayoutController
 			// Both door leaves are moved to their open positions, x -160 and 140, keeping their
 			// depth.
 			roomGO["FrontDoorLeft"].transform.localPosition = new Vector3(-160, 0, roomGO["FrontDoorLeft"].transform.localPosition.z);
-			roomGO["FrontDoorRight"].transform.localPosition = new Vector3(140, 0, roomGO["FrontDoorLeft"].transform.localPosition.z);
+			roomGO["FrontDoorRight"].transform.localPosition = new Vector3(140, 0, roomGO["FrontDoorRight"].transform.localPosition.z);
 		}
 
 		// 背面扉を開く済みの場合、背面扉を開けておく

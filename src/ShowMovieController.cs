@@ -55,7 +55,8 @@ public class ShowMovieController : LayoutController
             // Other code reads watchVideo. It is true only after a successful ad and false after a
             // failure.
             GameAdManager.watchVideo = true;
-            Hide();
+            // The tap already closed the popup; it is gone by the time an ad reports back.
+            if (this != null) Hide();
         }, () =>
         {
             Debug.Log("播放视频广告失败");

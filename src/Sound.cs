@@ -135,7 +135,7 @@ public class Sound : MonoBehaviour
         p.transform.parent = parent;
         Voice[characterName] = p.AddComponent<SoundPlayer>();
         Voice[characterName].Play(Resources.Load("Sounds/Voise/" + fileName) as AudioClip, volume, false);
-        // Cleared when any non-looping clip, effect or voice, finishes playing.
+        // Cleared when any non-looping clip, effect or voice, finishes playing, or voices stop.
         isLipAnimation = true;
     }
 
@@ -150,6 +150,7 @@ public class Sound : MonoBehaviour
             Voice[characterName].FadeOut(0);
         }
         Voice.Remove(characterName);
+        isLipAnimation = false;
     }
 
     /// <summary>全てのボイス停止</summary>
@@ -161,6 +162,7 @@ public class Sound : MonoBehaviour
             a.Value.FadeOut(0);
         }
         Voice = new Dictionary<string, SoundPlayer>();
+        isLipAnimation = false;
         
     }
 

@@ -34,6 +34,25 @@ namespace Game.Tests
             Assert.Equal(5, XPlayerPrefs.GetInt("coins"));
             Assert.Equal("ship", XPlayerPrefs.GetString("name"));
             Assert.Equal(new Vector2(1, 2), XPlayerPrefs.GetVector2("pos"));
+
+            var model = new XPlayerPrefsSaveModel();
+            model.LoadFromData(XPlayerPrefs.GetSaveDirectory(), "xplayerprefs.sav");
+            Assert.True(model.IsLoaded);
+            model = new XPlayerPrefsSaveModel();
+            model.LoadFromData(XPlayerPrefs.GetSaveDirectory(), "missing.sav");
+            Assert.True(model.IsLoaded);
+        }
+
+        [Fact]
+        public void AFailedWriteIsWrittenOnTheNextSave()
+        {
+            XPlayerPrefs.SetInt("coins", 6);
+            File.Delete(SaveFile);
+            Directory.CreateDirectory(SaveFile);
+            XPlayerPrefs.Save();
+            Directory.Delete(SaveFile);
+            XPlayerPrefs.Save();
+            Assert.True(File.Exists(SaveFile));
         }
 
         [Fact]
@@ -276,6 +295,7 @@ namespace Game.Tests
         readonly HttpListener listener = new HttpListener();
         public readonly string Url;
         public Func<string, (string type, byte[] body)> Answer;
+        public int Status = 200;
 
         public LocalServer()
         {
@@ -302,6 +322,7 @@ namespace Game.Tests
                 HttpListenerContext ctx;
                 try { ctx = listener.GetContext(); } catch { return; }
                 var (type, body) = Answer(ctx.Request.Url.AbsolutePath);
+                ctx.Response.StatusCode = Status;
                 ctx.Response.ContentType = type;
                 ctx.Response.OutputStream.Write(body, 0, body.Length);
                 ctx.Response.Close();
@@ -342,6 +363,13 @@ namespace Game.Tests
             var (error, ok) = Fetch("http://127.0.0.1:" + LocalServer.FreePort() + "/");
             Assert.False(ok);
             Assert.StartsWith("Request Finished with Error!", error);
+
+            server.Status = 404;
+            Assert.Equal(("Request Finished with Status 404", false), Fetch(server.Url + "json"));
+            string imageError = null;
+            WelletecAdAdc.HTTPFetchTexture(null, server.Url + "blank.png", (parent, texture) => imageError = "loaded", e => imageError = e);
+            Assert.True(WaitFor(() => imageError != null));
+            Assert.Equal("Request Finished with Status 404", imageError);
         }
 
         [Fact]

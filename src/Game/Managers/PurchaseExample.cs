@@ -190,6 +190,7 @@ namespace Game.Managers
 
             Texture2D screenTexture = UnityEngine.ScreenCapture.CaptureScreenshotAsTexture();
             byte[] dataToSave = screenTexture.EncodeToJPG();
+            Destroy(screenTexture);
             // Written into the same datas folder that GetScreenShotPath points the share call at.
             string newfile = vpath + "/screencapture.jpg";
             File.WriteAllBytes(newfile, dataToSave);

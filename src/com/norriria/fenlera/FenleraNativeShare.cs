@@ -46,6 +46,7 @@ namespace com.norriria.fenlera
 
             Texture2D screenShot = ScreenCapture.CaptureScreenshotAsTexture();
             var bytes = screenShot.EncodeToJPG();
+            Destroy(screenShot);
             File.WriteAllBytes(vpath + "/screencapture.jpg", bytes);
             yield return new WaitForEndOfFrame();
 

@@ -56,7 +56,7 @@ namespace com.norriria.fenlera
 				// The request finished without any problem.
 					case HTTPRequestStates.Finished:
 						{
-							// A finished request with a non-success status calls neither callback.
+							// A finished request with a non-success status, such as 404, fails.
 							if (resp.IsSuccess)
 							{
 								var responseStr = resp.DataAsText;
@@ -74,6 +74,10 @@ namespace com.norriria.fenlera
 							    {
 							        onFail("not a valid json");
 							    }
+							}
+							else
+							{
+								onFail("Request Finished with Status " + resp.StatusCode);
 							}
 						}
 
@@ -145,14 +149,18 @@ namespace com.norriria.fenlera
                     // The request finished without any problem.
 					case HTTPRequestStates.Finished:
 						{
-							// As in HTTPReqJson, a non-success status calls neither callback.
+							// As in HTTPReqJson, a non-success status fails.
 							if (resp.IsSuccess)
 							{
 								// The 0x0 size is a placeholder, since LoadImage resizes the
 								// texture to the decoded image.
 								Texture2D texture = new Texture2D(0, 0);
-								texture.LoadImage(resp.Data);
-								onSuccess(parent, texture);
+								if (texture.LoadImage(resp.Data)) onSuccess(parent, texture);
+								else onFail("not a valid image");
+							}
+							else
+							{
+								onFail("Request Finished with Status " + resp.StatusCode);
 							}
 						}
 

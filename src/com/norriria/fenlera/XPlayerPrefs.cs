@@ -23,7 +23,10 @@ namespace com.norriria.fenlera
             {
                 using (var joActivity = jc.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    return joActivity.Call<AndroidJavaObject>("getFilesDir").Call<string>("getCanonicalPath");
+                    using (var joFilesDir = joActivity.Call<AndroidJavaObject>("getFilesDir"))
+                    {
+                        return joFilesDir.Call<string>("getCanonicalPath");
+                    }
                 }
             }
         }

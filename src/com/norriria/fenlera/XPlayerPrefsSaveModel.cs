@@ -388,8 +388,6 @@ namespace com.norriria.fenlera
                     return;
                 }
 
-                lastCrc = crc;
-
                 chunkdata = null;
                 using (MemoryStream ms1 = new MemoryStream())
                 {
@@ -435,6 +433,8 @@ namespace com.norriria.fenlera
                     fs.Flush();
                     fs.Close();
 
+                    // Recorded only once the file is written, so a failed write is retried.
+                    lastCrc = crc;
                     inFSWrite = false;
                     onComplete();
                 }
@@ -605,6 +605,7 @@ namespace com.norriria.fenlera
                         }
                     }
                 }
+                this.isLoaded = true;
             }
             catch (Exception e)
             {

@@ -77,7 +77,8 @@ namespace com.norriria.fenlera.webview
                 isClickable = false;
                 if (transform != null)
                 {
-                    DestroyImmediate(transform.gameObject);
+                    // The root holds the panel (ShowWebviewInformation), so both go.
+                    DestroyImmediate(transform.root.gameObject);
                 }
             }
         }
