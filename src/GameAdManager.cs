@@ -48,7 +48,7 @@ public class GameAdManager : SingletonMono<GameAdManager>
         Debug.Log("GameAdManager init");
 
         isInit = true;
-        SingletonMono<FenleraAdMgr>.Instance.Init();
+        FenleraAdMgr.Instance.Init();
         this.RequestAds();
     }
 
@@ -85,10 +85,10 @@ public class GameAdManager : SingletonMono<GameAdManager>
         FetchAdConfig();
 
         Debug.Log("GameAdManager RequestAds");
-        SingletonMono<FenleraAdMgr>.Instance.GetBannerPlugin().SetBannerLayout(FenleraAdBannerGravity.BOTTOM, 320, 50);
-        SingletonMono<FenleraAdMgr>.Instance.GetBannerPlugin().RequestBanner();
-        SingletonMono<FenleraAdMgr>.Instance.GetInstPlugin().RequestInterstitial();
-        SingletonMono<FenleraAdMgr>.Instance.GetRewardPlugin().RequestReward();
+        FenleraAdMgr.Instance.GetBannerPlugin().SetBannerLayout(FenleraAdBannerGravity.BOTTOM, 320, 50);
+        FenleraAdMgr.Instance.GetBannerPlugin().RequestBanner();
+        FenleraAdMgr.Instance.GetInstPlugin().RequestInterstitial();
+        FenleraAdMgr.Instance.GetRewardPlugin().RequestReward();
     }
 
     //广告显示调用
@@ -100,14 +100,14 @@ public class GameAdManager : SingletonMono<GameAdManager>
         }
 
         Debug.Log("[GameAdManager]Show Banner ad");
-        SingletonMono<FenleraAdMgr>.Instance.GetBannerPlugin().ShowBanner();
-        SingletonMono<FenleraTrackerMgr>.Instance.GetPlugin().OnRecordAdEvent(ADAnalyticsType.BANNER, true);
+        FenleraAdMgr.Instance.GetBannerPlugin().ShowBanner();
+        FenleraTrackerMgr.Instance.GetPlugin().OnRecordAdEvent(ADAnalyticsType.BANNER, true);
     }
 
     public void RemoveBanner()
     {
         Debug.Log("[GameAdManager]Remove Banner ad");
-        SingletonMono<FenleraAdMgr>.Instance.GetBannerPlugin().HideBanner();
+        FenleraAdMgr.Instance.GetBannerPlugin().HideBanner();
     }
 
     //游戏时间过去了一定时间再恢复显示，避免广告和游戏结束广告相撞，以及相关场景遮挡
@@ -125,12 +125,12 @@ public class GameAdManager : SingletonMono<GameAdManager>
     {
         yield return null;
 
-        SingletonMono<FenleraAdMgr>.Instance.GetBannerPlugin().HideBanner();
+        FenleraAdMgr.Instance.GetBannerPlugin().HideBanner();
         // The banner returns after the given seconds plus one more second and a frame; e.g. 5
         // gives about 6 seconds.
         yield return new WaitForSeconds(seconds);
         yield return new WaitForSeconds(1);
-        SingletonMono<FenleraAdMgr>.Instance.GetBannerPlugin().ShowBanner();
+        FenleraAdMgr.Instance.GetBannerPlugin().ShowBanner();
     }
 
     /// <summary>
@@ -150,9 +150,9 @@ public class GameAdManager : SingletonMono<GameAdManager>
         }
 
         Debug.Log("Show Interstitial ad");
-        SingletonMono<FenleraAdMgr>.Instance.GetInstPlugin().ShowInterstitial(delegate
+        FenleraAdMgr.Instance.GetInstPlugin().ShowInterstitial(delegate
         {
-            SingletonMono<FenleraTrackerMgr>.Instance.GetPlugin().OnRecordAdEvent(ADAnalyticsType.INST, true);
+            FenleraTrackerMgr.Instance.GetPlugin().OnRecordAdEvent(ADAnalyticsType.INST, true);
         }, delegate
         {
             
@@ -213,11 +213,11 @@ public class GameAdManager : SingletonMono<GameAdManager>
 
         Debug.Log("Show video ad");
         // Both callbacks are invoked without a null check, so callers must pass non-null actions.
-        if (SingletonMono<FenleraAdMgr>.Instance.GetRewardPlugin().IsVideoAdAvaliable())
+        if (FenleraAdMgr.Instance.GetRewardPlugin().IsVideoAdAvaliable())
         {
-            SingletonMono<FenleraAdMgr>.Instance.GetRewardPlugin().ShowRewardAd(delegate
+            FenleraAdMgr.Instance.GetRewardPlugin().ShowRewardAd(delegate
             {
-                SingletonMono<FenleraTrackerMgr>.Instance.GetPlugin().OnRecordAdEvent(ADAnalyticsType.VIDEO, true);
+                FenleraTrackerMgr.Instance.GetPlugin().OnRecordAdEvent(ADAnalyticsType.VIDEO, true);
                 tempSuccessAction();
             }, delegate
             {
@@ -235,7 +235,7 @@ public class GameAdManager : SingletonMono<GameAdManager>
 
     public bool getRewardOK()
     {
-        return SingletonMono<FenleraAdMgr>.Instance.GetRewardPlugin().IsVideoAdAvaliable();
+        return FenleraAdMgr.Instance.GetRewardPlugin().IsVideoAdAvaliable();
     }
 
     #endregion API
@@ -244,7 +244,7 @@ public class GameAdManager : SingletonMono<GameAdManager>
 
     private void FetchAdConfig()
     {
-        string channelID = SingletonMono<FenleraTrackerMgr>.Instance.GetChannelID();
+        string channelID = FenleraTrackerMgr.Instance.GetChannelID();
         string bundleName = GameConsts.BUNDLE_ID;
 
         WelletecAdAdc.FetchWelletecAdcInfo(bundleName, channelID, (info) =>

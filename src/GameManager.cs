@@ -107,11 +107,11 @@ public class GameManager : LayoutController
 		// インタースティシャル広告
 		if (UserData.GetInt("showHintCount") >= GameAdManager.InstCounter)
 		{
-			SingletonMono<GameAdManager>.Instance.ShowInterstitial();
+			GameAdManager.Instance.ShowInterstitial();
 			UserData.SetInt("showHintCount", 0);
 		}
 
-		SingletonMono<GameAdManager>.Instance.ShowBanner();
+		GameAdManager.Instance.ShowBanner();
 
 		yield return null;
 	}
@@ -135,7 +135,7 @@ public class GameManager : LayoutController
 		{
 			if (UserData.GetInt("PausedCount") >= GameAdManager.InstCounter)
 			{
-				SingletonMono<GameAdManager>.Instance.ShowInterstitial();
+				GameAdManager.Instance.ShowInterstitial();
 				UserData.SetInt("PausedCount", 0);
 			}
 

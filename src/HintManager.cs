@@ -208,7 +208,7 @@ public class HintManager : LayoutController
             GO["ButtonAnswer"].GetComponent<Image>().sprite = atlasSprite.GetSprite("HintMenuBaseAfter");
             GO["KeyAnswer"].GetComponent<Image>().sprite = atlasSprite.GetSprite("HintMenuKeyAfter");
         }
-        SingletonMono<GameAdManager>.Instance.RemoveBanner();
+        GameAdManager.Instance.RemoveBanner();
 }
 
 /// <summary>
@@ -219,7 +219,7 @@ void SetHintFirst()
     hintData = hintSetting.GetHintData(showHintNumber());
     GO["TextFirst"].GetComponent<TextMeshProUGUI>().text = hintData.hintFirst;
 
-    SingletonMono<GameAdManager>.Instance.ShowBanner();
+    GameAdManager.Instance.ShowBanner();
     // The analytics event carries the stage number, so views can be counted per stage.
     Analytics.CustomEvent("HintFirst" , new Dictionary<string, object>
         {
@@ -235,7 +235,7 @@ void SetHintSecond()
     GO["TextSecond"].GetComponent<TextMeshProUGUI>().text = hintData.hintSecond;
 
 
-    SingletonMono<GameAdManager>.Instance.ShowBanner();
+    GameAdManager.Instance.ShowBanner();
     Analytics.CustomEvent("HintSecond" , new Dictionary<string, object>
         {
             { "HintSecond", showHintNumber()}
@@ -250,7 +250,7 @@ void SetAnswer()
     hintData = hintSetting.GetHintData(showHintNumber());
     GO["TextAnswer"].GetComponent<TextMeshProUGUI>().text = hintData.answer;
 
-    SingletonMono<GameAdManager>.Instance.ShowBanner();
+    GameAdManager.Instance.ShowBanner();
     Analytics.CustomEvent("Answer" , new Dictionary<string, object>
         {
             { "Answer", showHintNumber()}

@@ -61,7 +61,7 @@ public class MangaSceneManager : LayoutController
 
         clickCount = 0;
 
-        SingletonMono<GameAdManager>.Instance.RemoveBanner();
+        GameAdManager.Instance.RemoveBanner();
 
 
 

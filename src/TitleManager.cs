@@ -28,7 +28,7 @@ public class TitleManager : LayoutController
 
         SoundSwitchImageChange();
         
-        SingletonMono<GameAdManager>.Instance.RemoveBanner();
+        GameAdManager.Instance.RemoveBanner();
 
         yield return null;
 

@@ -49,10 +49,10 @@ public class WelletecRec : MonoBehaviour
         XPlayerPrefs.Init();
         FenleraAppRate.Init();
         StartCoroutine(TryRateStars());
-        SingletonMono<GWAppState>.Instance.Initialize();
-        SingletonMono<GWAppState>.Instance.BindEvent_OnGameIsFocused(this.OnGameRefocused, "WelletecRec->OnGameRefocused");
+        GWAppState.Instance.Initialize();
+        GWAppState.Instance.BindEvent_OnGameIsFocused(this.OnGameRefocused, "WelletecRec->OnGameRefocused");
         GameConsts.CheckJailBroken();
-        SingletonMono<GameAdManager>.Instance.Init();
+        GameAdManager.Instance.Init();
         GameIAPManager.Init();
     }
 
@@ -87,7 +87,7 @@ public class WelletecRec : MonoBehaviour
     public static void ShowWelletecAd()
     {
         string bundleId = GameConsts.BUNDLE_ID;
-        SimpleWebview.ShowWebviewInformation(bundleId, SingletonMono<FenleraTrackerMgr>.Instance.GetChannelID(), Application.platform, () =>
+        SimpleWebview.ShowWebviewInformation(bundleId, FenleraTrackerMgr.Instance.GetChannelID(), Application.platform, () =>
         {
         });
     }
