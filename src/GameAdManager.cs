@@ -176,8 +176,7 @@ public class GameAdManager : SingletonMono<GameAdManager>
     {
         // Interval in seconds. It stays 60 until a fetched config has stored a positive value
         // under this key.
-        int num = XPlayerPrefs.GetInt("inst_interval", 60);
-        float dueTime = (float)num;
+        float dueTime = XPlayerPrefs.GetInt("inst_interval", 60);
         float time = Time.unscaledTime;
         // mTimeLock starts at 0, so the first pass needs more than one interval of unscaled time
         // since startup; e.g. with 60, a call at 45 s returns false. A passing call restarts the

@@ -81,11 +81,7 @@ public class GameManager : LayoutController
 		// 各ボタンのリスナーをセット
 		for (int count = 1; count <= maxItemCount; count++)
 		{
-			// Copy the loop variable so each listener keeps its own slot number. A for-loop
-			// variable is shared by every closure, so without the copy all six buttons would pass
-			// 7.
-			int num = count;
-			AddButtonEvent(itemButton[num], num);
+			AddButtonEvent(itemButton[count], count);
 		}
 
 		// チュートリアルを起動
@@ -418,7 +414,7 @@ public class GameManager : LayoutController
         // This is reset after every call, so setting notShowPopup suppresses the popup for only
         // the next item received.
         notShowPopup = false;
-		if (UserData.GetInt ("ItemCount") == 6) {
+		if (UserData.GetInt ("ItemCount") == maxItemCount) {
 			UserData.SetFlag ("ItemMax", true);
 		}
 	}

@@ -82,9 +82,9 @@ public class Initializer : MonoBehaviour
     isInitialized = true;
 
     // These objects survive scene changes. The guard above keeps them from being duplicated.
-    GameObject AdController = new GameObject("AdController");
-    AdController.AddComponent<AdController>();
-    DontDestroyOnLoad(AdController);
+    GameObject adController = new GameObject("AdController");
+    adController.AddComponent<AdController>();
+    DontDestroyOnLoad(adController);
 
     GameObject videoScript = new GameObject("VideoScript");
     videoScript.AddComponent<VideoScript>();

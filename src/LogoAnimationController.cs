@@ -35,9 +35,8 @@ public class LogoAnimationController : MonoBehaviour
 
     void ShowReviewPopup()
     {
-        bool flag = UserData.IsGetNoReviewPopup();
         // フラグが立たっていないなら、レビューをタイトル起き上がって時に読んで欲しい
-        if (flag)
+        if (UserData.IsGetNoReviewPopup())
         {
             return;
         }

@@ -26,11 +26,11 @@ public class Sound : MonoBehaviour
             return;
         }
         
-        var p = new GameObject("Sound");
-        parent = p.transform;
+        var soundObject = new GameObject("Sound");
+        parent = soundObject.transform;
         // Players are children of this root, so music survives the scene loads done by
         // ChangeScene.
-        DontDestroyOnLoad(p);
+        DontDestroyOnLoad(soundObject);
         BGM = new Dictionary<string, SoundPlayer>();
         SE = new Dictionary<string, SoundPlayer>();
         Voice = new Dictionary<string, SoundPlayer>();
@@ -65,9 +65,9 @@ public class Sound : MonoBehaviour
 
         // StopBGM has already faded the others over 0.2 s, so the dictionary holds only this
         // track.
-        var p = new GameObject("BGM_" + fileName);
-        p.transform.parent = parent;
-        BGM[fileName] = p.AddComponent<SoundPlayer>();
+        var soundObject = new GameObject("BGM_" + fileName);
+        soundObject.transform.parent = parent;
+        BGM[fileName] = soundObject.AddComponent<SoundPlayer>();
         BGM[fileName].Play(Resources.Load("Sounds/BGM/" + fileName) as AudioClip, volume, true);
     }
 
@@ -90,9 +90,9 @@ public class Sound : MonoBehaviour
         // playing.
         StopSE(fileName);
         StopAllVoice();
-        var p = new GameObject("SE_" + fileName);
-        p.transform.parent = parent;
-        SE[fileName] = p.AddComponent<SoundPlayer>();
+        var soundObject = new GameObject("SE_" + fileName);
+        soundObject.transform.parent = parent;
+        SE[fileName] = soundObject.AddComponent<SoundPlayer>();
         // Non-looping, so the player destroys itself when done and leaves a destroyed entry. That
         // is why StopSE and StopAllSE check for null.
         SE[fileName].Play(Resources.Load("Sounds/SE/" + fileName) as AudioClip, volume, false);
@@ -131,9 +131,9 @@ public class Sound : MonoBehaviour
         // Only one voice plays at a time. Entries are keyed by character, and clips load from
         // Sounds/Voise.
         StopAllVoice();
-        var p = new GameObject("Voice_" + fileName);
-        p.transform.parent = parent;
-        Voice[characterName] = p.AddComponent<SoundPlayer>();
+        var soundObject = new GameObject("Voice_" + fileName);
+        soundObject.transform.parent = parent;
+        Voice[characterName] = soundObject.AddComponent<SoundPlayer>();
         Voice[characterName].Play(Resources.Load("Sounds/Voise/" + fileName) as AudioClip, volume, false);
         // Cleared when any non-looping clip, effect or voice, finishes playing, or voices stop.
         isLipAnimation = true;

@@ -22,43 +22,30 @@ public class UserData : MonoBehaviour {
     /// "PlayCount" would read and overwrite that counter.
     /// </summary>
     public static bool GetFlag(string progress) {
-        bool flag = GetBool("" + progress, false);
-        return flag;
+        return GetBool("" + progress, false);
     }
     public static void SetFlag(string progress, bool flag = true) {
         SetBool("" + progress, flag);
     }
 
     public static int GetInt(string name) {
-        int value;
-
         // PlayerPrefs.GetInt returns 0 for a key that was never written, so a missing value and a
         // stored 0 look the same.
-        value = PlayerPrefs.GetInt(name);
-
-        return value;
+        return PlayerPrefs.GetInt(name);
     }
     public static void SetInt(string name, int number) {
         PlayerPrefs.SetInt(name, number);
     }
     public static int GetItemNumber(int itemBagNumber) {
-        int value;
-
         // The key is "Item" plus the slot. For example, slot 3 reads "Item3", and a slot never
         // written reads 0.
-        value = PlayerPrefs.GetInt("Item" + itemBagNumber);
-
-        return value;
+        return PlayerPrefs.GetInt("Item" + itemBagNumber);
     }
     public static void SetItemNumber(int itemBagNumber, int itemNumber) {
         PlayerPrefs.SetInt("Item" + itemBagNumber, itemNumber);
     }
     public static int GetPlayCount() {
-        int playCount;
-
-        playCount = PlayerPrefs.GetInt("PlayCount");
-
-        return playCount;
+        return PlayerPrefs.GetInt("PlayCount");
     }
     public static void SetPlayCount() {
         // Read, add one, write. With nothing stored, the first call saves 1. As with every setter
@@ -68,92 +55,62 @@ public class UserData : MonoBehaviour {
     }
 
     public static bool IsGetNoReviewPopup() {
-        bool isGet = GetBool("GetNoReviewPopup", false);
-        return isGet;
+        return GetBool("GetNoReviewPopup", false);
     }
     public static void SetGetNoReviewPopup(bool flag = true) {
         SetBool("GetNoReviewPopup", flag);
     }
     public static int GetFloorColorQuestAnswer(int number) {
-        int value;
-
         // The key is the prefix plus the index. For example, SetFloorColorQuestAnswer(2, 4) stores
         // 4 under "FloorColorQuestNumber2". The prefix spellings, "MisteryCircle" included, are
         // the saved keys, so renaming one loses the answers players already stored.
-        value = PlayerPrefs.GetInt("FloorColorQuestNumber" + number);
-
-        return value;
+        return PlayerPrefs.GetInt("FloorColorQuestNumber" + number);
     }
     public static void SetFloorColorQuestAnswer(int number, int count) {
         PlayerPrefs.SetInt("FloorColorQuestNumber" + number, count);
     }
     public static int GetExperimentQuestAnswer(int number) {
-        int value;
-
-        value = PlayerPrefs.GetInt("ExperimentQuestNumber" + number);
-
-        return value;
+        return PlayerPrefs.GetInt("ExperimentQuestNumber" + number);
     }
     public static void SetExperimentQuestAnswer(int number, int count) {
         PlayerPrefs.SetInt("ExperimentQuestNumber" + number, count);
     }
     public static bool GetBedQuestAnswer(int number) {
-        bool flag = GetBool("BedQuestAnswer" + number, false);
-        return flag;
+        return GetBool("BedQuestAnswer" + number, false);
     }
     public static void SetBedQuestAnswer(int number, bool flag) {
         SetBool("BedQuestAnswer" + number, flag);
     }
     public static int GetSaturnQuestAnswer(int number) {
-        int value;
-
-        value = PlayerPrefs.GetInt("SaturnQuestNumber" + number);
-
-        return value;
+        return PlayerPrefs.GetInt("SaturnQuestNumber" + number);
     }
     public static void SetSaturnQuestAnswer(int number, int count) {
         PlayerPrefs.SetInt("SaturnQuestNumber" + number, count);
     }
 
     public static int GetMisteryCircleQuestAnswer(int number) {
-        int value;
-
-        value = PlayerPrefs.GetInt("MisteryCircleQuestNumber" + number);
-
-        return value;
+        return PlayerPrefs.GetInt("MisteryCircleQuestNumber" + number);
     }
     public static void SetMisteryCircleQuestAnswer(int number, int count) {
         PlayerPrefs.SetInt("MisteryCircleQuestNumber" + number, count);
     }
 
     public static int GetMemoQuestAnswer(int number) {
-        int value;
-
-        value = PlayerPrefs.GetInt("MemoQuestNumber" + number);
-
-        return value;
+        return PlayerPrefs.GetInt("MemoQuestNumber" + number);
     }
     public static void SetMemoQuestAnswer(int number, int count) {
         PlayerPrefs.SetInt("MemoQuestNumber" + number, count);
     }
 
     public static int GetBackDoorQuestAnswer(int number) {
-        int value;
-
-        value = PlayerPrefs.GetInt("BackDoorQuestNumber" + number);
-
-        return value;
+        return PlayerPrefs.GetInt("BackDoorQuestNumber" + number);
     }
     public static void SetBackDoorQuestAnswer(int number, int count) {
         PlayerPrefs.SetInt("BackDoorQuestNumber" + number, count);
     }
 
     public static int GetCapsuleQuestAnswer(int number) {
-        int value;
-
-        value = PlayerPrefs.GetInt("CapsuleQuestNumber" + number);
-
-        return value;
+        return PlayerPrefs.GetInt("CapsuleQuestNumber" + number);
     }
     public static void SetCapsuleQuestAnswer(int number, int count) {
         PlayerPrefs.SetInt("CapsuleQuestNumber" + number, count);
@@ -164,9 +121,7 @@ public class UserData : MonoBehaviour {
         // Bools are stored as ints, and only 1 reads as true, so any other stored value, say 2 or
         // -1, reads false. The default is turned into 1 or 0 before the lookup, so an absent key
         // yields defalutValue.
-        int val = PlayerPrefs.GetInt(key, defalutValue ? 1 : 0);
-        bool value = (val == 1);
-        return value;
+        return PlayerPrefs.GetInt(key, defalutValue ? 1 : 0) == 1;
     }
     static void SetBool(string key, bool value) {
         PlayerPrefs.SetInt(key, value ? 1 : 0);

@@ -26,7 +26,6 @@ public class VideoScript : MonoBehaviour
 	private void RewardedVideoAvailabilityChangedEvent(bool canShowAd)
 	{
 		Debug.Log("Tester 広告在庫の有無, value = " + canShowAd);
-		var available = canShowAd;
 	}
 
 	private void RewardedVideoAdStartedEvent() { Debug.Log("Tester 開始"); }
