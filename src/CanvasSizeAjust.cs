@@ -19,7 +19,7 @@ public class CanvasSizeAjust : MonoBehaviour
     private void OnEnable()
     {
         canvas = GetComponent<CanvasScaler>();
-        float kRatio = (float)Screen.width / (float)Screen.height;
+        float kRatio = (float)Screen.width / Screen.height;
         // Tall screens at or below 0.55 width/height (1125x2436 ≈ 0.46) match width. Wider ones,
         // such as 9:16 ≈ 0.56, match height.
         if (kRatio <= 0.55)

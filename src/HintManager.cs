@@ -153,9 +153,8 @@ public class HintManager : LayoutController
         UserData.SetFlag("IsHint", true);
         atlasSprite = new AtlasSprite("Images/GameUI_Texture");
 
-        int showHintCount;
         // Persisted count of visits to the hint screen, incremented once per entry.
-        showHintCount = UserData.GetInt("showHintCount");
+        int showHintCount = UserData.GetInt("showHintCount");
         showHintCount++;
         UserData.SetInt("showHintCount",showHintCount);
         // A "HintSetting" object must be in the scene, or Find returns null and this line throws.

@@ -1258,10 +1258,10 @@ public class TapTextSetting : MonoBehaviour
     public TapTextSettingBase GetTapTextData(string textID)
     {
         // ↰定義：TapTextSettingのデータ
-        TapTextSettingBase tapTextSetting = new TapTextSettingBase();
+        TapTextSettingBase tapTextData = new TapTextSettingBase();
 
         // ↱入力：データID
-        tapTextSetting.id = textID;
+        tapTextData.id = textID;
 
         // * 言語設定と紐づける
         if (Initializer.language == "Japanese")
@@ -1273,26 +1273,26 @@ public class TapTextSetting : MonoBehaviour
             // ArgumentNullException, so no half-filled object is ever returned. The values are
             // copied into a new instance, so a caller that changes the result leaves the table
             // entry as it was.
-            tapTextSetting.roomNumber = this.tapTextSetting[textID].roomNumber;
-            tapTextSetting.text = this.tapTextSetting[textID].text;
-            tapTextSetting.iconImage = this.tapTextSetting[textID].iconImage;
-            tapTextSetting.se = this.tapTextSetting[textID].se;
-            tapTextSetting.continuation = this.tapTextSetting[textID].continuation;
+            tapTextData.roomNumber = this.tapTextSetting[textID].roomNumber;
+            tapTextData.text = this.tapTextSetting[textID].text;
+            tapTextData.iconImage = this.tapTextSetting[textID].iconImage;
+            tapTextData.se = this.tapTextSetting[textID].se;
+            tapTextData.continuation = this.tapTextSetting[textID].continuation;
         }
         else
         {
             // - 海外版 [zh_cn]-
-            tapTextSetting.roomNumber = this.tapTextSetting_Overseas[textID].roomNumber;
+            tapTextData.roomNumber = this.tapTextSetting_Overseas[textID].roomNumber;
             // Same field-by-field copy as the Japanese branch, read from the overseas table. A key
             // present only in the Japanese table throws in this branch.
-            tapTextSetting.text = this.tapTextSetting_Overseas[textID].text;
-            tapTextSetting.iconImage = this.tapTextSetting_Overseas[textID].iconImage;
-            tapTextSetting.se = this.tapTextSetting_Overseas[textID].se;
-            tapTextSetting.continuation = this.tapTextSetting_Overseas[textID].continuation;
+            tapTextData.text = this.tapTextSetting_Overseas[textID].text;
+            tapTextData.iconImage = this.tapTextSetting_Overseas[textID].iconImage;
+            tapTextData.se = this.tapTextSetting_Overseas[textID].se;
+            tapTextData.continuation = this.tapTextSetting_Overseas[textID].continuation;
         }
 
         // - TapTextSettingのデータ取得
-        return tapTextSetting;
+        return tapTextData;
     }
 }
 

@@ -86,8 +86,7 @@ public class WelletecRec : MonoBehaviour
     //Welletec Ad
     public static void ShowWelletecAd()
     {
-        string bundleId = GameConsts.BUNDLE_ID;
-        SimpleWebview.ShowWebviewInformation(bundleId, FenleraTrackerMgr.Instance.GetChannelID(), Application.platform, () =>
+        SimpleWebview.ShowWebviewInformation(GameConsts.BUNDLE_ID, FenleraTrackerMgr.Instance.GetChannelID(), Application.platform, () =>
         {
         });
     }
