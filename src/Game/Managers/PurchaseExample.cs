@@ -79,9 +79,9 @@ namespace Game.Managers
 
             FenleraSystem.InitAllSystem();
             FenleraAppRate.Init();
-            SingletonMono<XPlayerPrefsAppListener>.Instance.Init();
+            XPlayerPrefsAppListener.Instance.Init();
 
-            SingletonMono<GameAdManager>.Instance.Init();
+            GameAdManager.Instance.Init();
 
             // Logs the previous "test" value ("null" on a first run) and then stores one, so a
             // second launch shows whether prefs persisted.
@@ -99,7 +99,7 @@ namespace Game.Managers
         public static void ShowWelletecAd()
         {
             string bundleId = GameConsts.BUNDLE_ID;
-            SimpleWebview.ShowWebviewInformation(bundleId, SingletonMono<FenleraTrackerMgr>.Instance.GetChannelID(), Application.platform, () =>
+            SimpleWebview.ShowWebviewInformation(bundleId, FenleraTrackerMgr.Instance.GetChannelID(), Application.platform, () =>
             {
             });
         }
@@ -173,12 +173,12 @@ namespace Game.Managers
 
         void OnShowVideoAdButton_Clicked()
         {
-            SingletonMono<GameAdManager>.Instance.ShowVideo(()=>{LogOutput("播放视频广告成功");},()=>{LogOutput("播放视频广告失败");});
+            GameAdManager.Instance.ShowVideo(()=>{LogOutput("播放视频广告成功");},()=>{LogOutput("播放视频广告失败");});
         }
 
         void OnShowInstButton_Clicked()
         {
-            SingletonMono<GameAdManager>.Instance.ShowInterstitial();
+            GameAdManager.Instance.ShowInterstitial();
             LogOutput("尝试播放插屏广告");
         }
 
@@ -202,7 +202,7 @@ namespace Game.Managers
             string gameInfoUrl = GameConsts.GAME_INFO_URL;
             string title = "游戏标题";
             string content = "微博内容";
-            SingletonMono<FenleraNativeShare>.Instance.Share(title, content,gameInfoUrl, f);
+            FenleraNativeShare.Instance.Share(title, content,gameInfoUrl, f);
         }
 
         /// <summary>

@@ -9,8 +9,8 @@ namespace com.norriria.fenlera
     public class FenleraAdMgr : SingletonMono<FenleraAdMgr>
     {
         private static plugin.ScriptableGWADConfig mScriptableGWADConfig = null;
-        private FenleraAdTemplate bannerAdTemplateTemplate;
-        private FenleraAdTemplate instAdTemplateTemplate;
+        private FenleraAdTemplate bannerAdTemplate;
+        private FenleraAdTemplate instAdTemplate;
         private FenleraAdTemplate rewardAdTemplate;
 
         private bool isInit = false;
@@ -40,24 +40,24 @@ namespace com.norriria.fenlera
 
             this.gameObject.name = "FenleraAdMgr";
 
-            if (bannerAdTemplateTemplate == null)
+            if (bannerAdTemplate == null)
             {
-                bannerAdTemplateTemplate = GetBannerPlugin();
-                bannerAdTemplateTemplate.Init();
+                bannerAdTemplate = GetBannerPlugin();
+                bannerAdTemplate.Init();
             }
             else
             {
-                bannerAdTemplateTemplate.Init();
+                bannerAdTemplate.Init();
             }
 
-            if (instAdTemplateTemplate == null)
+            if (instAdTemplate == null)
             {
-                instAdTemplateTemplate = GetInstPlugin();
-                instAdTemplateTemplate.Init();
+                instAdTemplate = GetInstPlugin();
+                instAdTemplate.Init();
             }
             else
             {
-                instAdTemplateTemplate.Init();
+                instAdTemplate.Init();
             }
 
             if (rewardAdTemplate == null)
@@ -106,8 +106,8 @@ namespace com.norriria.fenlera
         {
             if (Application.isEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor)
             {
-                bannerAdTemplateTemplate = GetAdComponent<plugin.FenleraAdPCStub>(this.gameObject);
-                return bannerAdTemplateTemplate;
+                bannerAdTemplate = GetAdComponent<plugin.FenleraAdPCStub>(this.gameObject);
+                return bannerAdTemplate;
             }
 
             mScriptableGWADConfig = GetConfig();
@@ -115,27 +115,27 @@ namespace com.norriria.fenlera
             {
                 if (mScriptableGWADConfig.AndroidBannerPlatform == plugin.ScriptableGWADConfig.E_AndroidAdPlatform.GWADSDK)
                 {
-                    bannerAdTemplateTemplate = GetAdComponent<plugin.FenleraGWADSDKAndroid>(this.gameObject);
+                    bannerAdTemplate = GetAdComponent<plugin.FenleraGWADSDKAndroid>(this.gameObject);
                 }
                 else
                 {
-                    bannerAdTemplateTemplate = GetAdComponent<plugin.FenleraAdPCStub>(this.gameObject);
+                    bannerAdTemplate = GetAdComponent<plugin.FenleraAdPCStub>(this.gameObject);
                 }
             }
             else
             {
                 Debug.LogWarning("Ad config ScriptableGWADConfig not found");
-                bannerAdTemplateTemplate = GetAdComponent<plugin.FenleraAdPCStub>(this.gameObject);
+                bannerAdTemplate = GetAdComponent<plugin.FenleraAdPCStub>(this.gameObject);
             }
-            return bannerAdTemplateTemplate;
+            return bannerAdTemplate;
         }
 
         public FenleraAdTemplate GetInstPlugin()
         {
             if (Application.isEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor)
             {
-                instAdTemplateTemplate = GetAdComponent<plugin.FenleraAdPCStub>(this.gameObject);
-                return instAdTemplateTemplate;
+                instAdTemplate = GetAdComponent<plugin.FenleraAdPCStub>(this.gameObject);
+                return instAdTemplate;
             }
 
             mScriptableGWADConfig = GetConfig();
@@ -143,19 +143,19 @@ namespace com.norriria.fenlera
             {
                 if (mScriptableGWADConfig.AndroidInstPlatform == plugin.ScriptableGWADConfig.E_AndroidAdPlatform.GWADSDK)
                 {
-                    instAdTemplateTemplate = GetAdComponent<plugin.FenleraGWADSDKAndroid>(this.gameObject);
+                    instAdTemplate = GetAdComponent<plugin.FenleraGWADSDKAndroid>(this.gameObject);
                 }
                 else
                 {
-                    instAdTemplateTemplate = GetAdComponent<plugin.FenleraAdPCStub>(this.gameObject);
+                    instAdTemplate = GetAdComponent<plugin.FenleraAdPCStub>(this.gameObject);
                 }
             }
             else
             {
                 Debug.LogWarning("Ad config ScriptableGWADConfig not found");
-                instAdTemplateTemplate = GetAdComponent<plugin.FenleraAdPCStub>(this.gameObject);
+                instAdTemplate = GetAdComponent<plugin.FenleraAdPCStub>(this.gameObject);
             }
-            return instAdTemplateTemplate;
+            return instAdTemplate;
         }
 
         public FenleraAdTemplate GetRewardPlugin()

@@ -15,7 +15,7 @@ namespace com.norriria.fenlera
         /// </summary>
         public static void InitAllSystem()
         {
-            SingletonMono<FenleraTrackerMgr>.Instance.Init();
+            FenleraTrackerMgr.Instance.Init();
         }
 
         /// <summary>

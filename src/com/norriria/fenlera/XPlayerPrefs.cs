@@ -49,7 +49,7 @@ namespace com.norriria.fenlera
         {
             if (!isLoaded)
             {
-                SingletonMono<XPlayerPrefsAppListener>.Instance.HookListener();
+                XPlayerPrefsAppListener.Instance.HookListener();
                 saveModel = new XPlayerPrefsSaveModel();
                 saveModel.LoadFromData(GetSaveDirectory(), SaveFileName);
                 isLoaded = true;
