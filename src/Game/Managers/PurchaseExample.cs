@@ -98,8 +98,7 @@ namespace Game.Managers
 
         public static void ShowWelletecAd()
         {
-            string bundleId = GameConsts.BUNDLE_ID;
-            SimpleWebview.ShowWebviewInformation(bundleId, FenleraTrackerMgr.Instance.GetChannelID(), Application.platform, () =>
+            SimpleWebview.ShowWebviewInformation(GameConsts.BUNDLE_ID, FenleraTrackerMgr.Instance.GetChannelID(), Application.platform, () =>
             {
             });
         }
@@ -198,11 +197,11 @@ namespace Game.Managers
             // A short pause after writing, before the file path is handed to the native share.
             yield return new WaitForSeconds(0.2f);
 
-            string f = GetScreenShotPath("screencapture.jpg");
+            string imagePath = GetScreenShotPath("screencapture.jpg");
             string gameInfoUrl = GameConsts.GAME_INFO_URL;
             string title = "游戏标题";
             string content = "微博内容";
-            FenleraNativeShare.Instance.Share(title, content,gameInfoUrl, f);
+            FenleraNativeShare.Instance.Share(title, content,gameInfoUrl, imagePath);
         }
 
         /// <summary>

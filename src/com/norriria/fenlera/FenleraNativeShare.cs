@@ -55,11 +55,7 @@ namespace com.norriria.fenlera
 
             string filepath = vpath + "/screencapture.jpg";
 
-            string link = url;
-            string shareTitle = title;
-            string shareDesc = desc;
-
-            FenleraNativeShare.Instance.Share(shareTitle, shareDesc, link, filepath);
+            FenleraNativeShare.Instance.Share(title, desc, url, filepath);
         }
 
         IEnumerator shareCoro(string vpath, string title, string desc, string url, Texture2D texture)
@@ -72,9 +68,8 @@ namespace com.norriria.fenlera
 
             yield return new WaitForEndOfFrame();
 
-            Texture2D screenShot = texture;
             // EncodeToJPG needs a readable texture.
-            var bytes = screenShot.EncodeToJPG();
+            var bytes = texture.EncodeToJPG();
             File.WriteAllBytes(vpath + "/screencapture.jpg", bytes);
             yield return new WaitForEndOfFrame();
 
@@ -83,11 +78,7 @@ namespace com.norriria.fenlera
 
             string filepath = vpath + "/screencapture.jpg";
 
-            string link = url;
-            string shareTitle = title;
-            string shareDesc = desc;
-
-            FenleraNativeShare.Instance.Share(shareTitle, shareDesc, link, filepath);
+            FenleraNativeShare.Instance.Share(title, desc, url, filepath);
         }
 
         public void Share(string title, string desc, string url, string imagePath)

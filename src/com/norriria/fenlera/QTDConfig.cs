@@ -16,8 +16,7 @@ namespace com.norriria.fenlera
 
         public void ReadConfig(string json)
         {
-            QConfigFile config = Load(json);
-            this.Config = config;
+            Config = Load(json);
         }
 
         public static QConfigFile Load(string json)

@@ -22,10 +22,9 @@ namespace com.norriria.fenlera
             string adURL = string.Format("https://www.ads-portal.example/ads/?p={0}&b={1}&f=json&c={2}", sPlatform, packageName, channelName);
             HTTPReqJson(adURL, p =>
             {
-                SimpleWebview.WebAdInfo adInfo = new SimpleWebview.WebAdInfo();
                 // Runs only on bodies that passed the brace check in HTTPReqJson. An exception
                 // from deserializing is not caught here.
-                adInfo = FrameworkUtils.JsonDeserialize<SimpleWebview.WebAdInfo>(p);
+                SimpleWebview.WebAdInfo adInfo = FrameworkUtils.JsonDeserialize<SimpleWebview.WebAdInfo>(p);
                 onSuccess(adInfo);
             }, e =>
             {

@@ -160,8 +160,7 @@ namespace com.norriria.fenlera
         public static int GetInt(string key, int defaultValue)
         {
             PreCheckSaveData();
-            var ret = saveModel.GetInt(key, defaultValue);
-            return ret;
+            return saveModel.GetInt(key, defaultValue);
         }
 
         /// <summary>
@@ -170,9 +169,7 @@ namespace com.norriria.fenlera
         public static int GetInt(string key)
         {
             PreCheckSaveData();
-            var defaultValue = 0;
-            var ret = saveModel.GetInt(key, defaultValue);
-            return ret;
+            return saveModel.GetInt(key, 0);
         }
 
         public static void SetFloat(string key, float value)
@@ -188,14 +185,12 @@ namespace com.norriria.fenlera
         public static float GetFloat(string key, float defaultValue)
         {
             PreCheckSaveData();
-            var ret = saveModel.GetFloat(key, defaultValue);
-            return ret;
+            return saveModel.GetFloat(key, defaultValue);
         }
 
         public static float GetFloat(string key)
         {
-            var ret = GetFloat(key, 0);
-            return ret;
+            return GetFloat(key, 0);
         }
 
         public static void SetString(string key, string value)
@@ -206,15 +201,12 @@ namespace com.norriria.fenlera
         public static string GetString(string key, string defaultValue)
         {
             PreCheckSaveData();
-            var ret = saveModel.GetString(key, defaultValue);
-            return ret;
+            return saveModel.GetString(key, defaultValue);
         }
 
         public static string GetString(string key)
         {
-            var defaultValue = "";
-            var ret = GetString(key, defaultValue);
-            return ret;
+            return GetString(key, "");
         }
 
         public static void SetVector2(string key, Vector2 value)
@@ -225,16 +217,13 @@ namespace com.norriria.fenlera
         public static Vector2 GetVector2(string key, Vector2 defaultValue)
         {
             PreCheckSaveData();
-            var ret = saveModel.GetVector2(key, defaultValue);
-            return ret;
+            return saveModel.GetVector2(key, defaultValue);
         }
 
         public static Vector2 GetVector2(string key)
         {
             PreCheckSaveData();
-            var defaultValue = Vector2.zero;
-            var ret = saveModel.GetVector2(key, defaultValue);
-            return ret;
+            return saveModel.GetVector2(key, Vector2.zero);
         }
 
         public static void SetVector3(string key, Vector3 value)
@@ -245,23 +234,19 @@ namespace com.norriria.fenlera
         public static Vector3 GetVector3(string key, Vector3 defaultValue)
         {
             PreCheckSaveData();
-            var ret = saveModel.GetVector3(key, defaultValue);
-            return ret;
+            return saveModel.GetVector3(key, defaultValue);
         }
 
         public static Vector3 GetVector3(string key)
         {
             PreCheckSaveData();
-            var defaultValue = Vector3.zero;
-            var ret = saveModel.GetVector3(key, defaultValue);
-            return ret;
+            return saveModel.GetVector3(key, Vector3.zero);
         }
 
         public static bool HasKey(string key)
         {
             PreCheckSaveData();
-            var ret = saveModel.HasKey(key);
-            return ret;
+            return saveModel.HasKey(key);
         }
         
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using com.norriria.fenlera;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 
@@ -389,30 +388,30 @@ namespace com.norriria.fenlera
                 }
 
                 chunkdata = null;
-                using (MemoryStream ms1 = new MemoryStream())
+                using (MemoryStream ms = new MemoryStream())
                 {
-                    using (BinaryWriter bw1 = new BinaryWriter(ms1))
+                    using (BinaryWriter bw = new BinaryWriter(ms))
                     {
                         // Each tag is exactly 4 bytes; the loaders read 4 + 4 bytes and compare
                         // them.
-                        bw1.Write(encode.GetBytes("SAVE"));
-                        bw1.Write(encode.GetBytes("DATA"));
+                        bw.Write(encode.GetBytes("SAVE"));
+                        bw.Write(encode.GetBytes("DATA"));
                         // BinaryWriter writes Int32 little-endian, which is the order the loaders'
                         // BinaryReader expects.
-                        bw1.Write(crc);
+                        bw.Write(crc);
 
-                        bw1.Write(data.Length);
-                        bw1.Write(data);
+                        bw.Write(data.Length);
+                        bw.Write(data);
 
-                        bw1.Flush();
+                        bw.Flush();
                     }
 
-                    chunkdata = ms1.ToArray();
+                    chunkdata = ms.ToArray();
                 }
 
                 if (!Directory.Exists(savePath))
                 {
-                    System.IO.Directory.CreateDirectory(savePath);
+                    Directory.CreateDirectory(savePath);
                 }
 
                 if (chunkdata != null)
@@ -451,14 +450,12 @@ namespace com.norriria.fenlera
 
         private static string EncodeBase64(byte[] bytes)
         {
-            string str = Convert.ToBase64String(bytes);
-            return str;
+            return Convert.ToBase64String(bytes);
         }
 
         private static byte[] DecodeBase64(string result)
         {
-            byte[] decode = Convert.FromBase64String(result);
-            return decode;
+            return Convert.FromBase64String(result);
         }
 
         /// <summary>

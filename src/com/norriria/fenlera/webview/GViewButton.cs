@@ -28,11 +28,9 @@ namespace com.norriria.fenlera.webview
 		public void SetWebData(Texture2D tex, String clickUrl)
 		{
 			if (webTexture == null) webTexture = this.GetComponent<RawImage>();
-			int width = tex.width;
-			int height = tex.height;
 			// Width is fixed at 800 and height keeps the aspect ratio using integer division, so a
 			// 600x250 image becomes 800x333. A zero-width texture throws DivideByZeroException.
-			webTexture.GetComponent<RectTransform>().sizeDelta = new Vector2(BaseWidth, BaseWidth * height / width);
+			webTexture.GetComponent<RectTransform>().sizeDelta = new Vector2(BaseWidth, BaseWidth * tex.height / tex.width);
 			webTexture.texture = tex;
 			pUrl = clickUrl;
 		}

@@ -54,8 +54,7 @@ namespace com.norriria.fenlera.webview
             CloseButton.onClick.AddListener(OnCloseButton_Clicked);
             // Starts fully transparent so nothing shows before the list arrives. The canvas must
             // carry a CanvasGroup or this throws.
-            var c = WebviewCanvas.GetComponent<CanvasGroup>();
-            c.alpha = 0.0f;
+            WebviewCanvas.GetComponent<CanvasGroup>().alpha = 0.0f;
             OnLocalize();
         }
 
@@ -107,8 +106,6 @@ namespace com.norriria.fenlera.webview
 
         private static void ShowWebviewInformation(string url, Action onClose)
         {
-            var isEnable = true;
-            
             // A missing or unreadable config keeps the default, so the panel shows unless the file
             // sets IsShowable to false.
             var adConfigContent = GWCoreUtils.ReadTextFileFromAssets("welletec_game_ad.json");
@@ -127,10 +124,9 @@ namespace com.norriria.fenlera.webview
             {
                 
             }
-            isEnable = welletecAdConf.IsShowable;
         
             // When disabled, onClose still runs, so the caller's flow continues without the panel.
-            if (!isEnable)
+            if (!welletecAdConf.IsShowable)
             {
                 onClose.Invoke();
                 return;
@@ -162,7 +158,7 @@ namespace com.norriria.fenlera.webview
         public static void TestWebviewInformation()
         {
             ShowWebviewInformation(
-                $"https://www.adserver.example/ads/?p=ios&b=com.android.test&f=json&v=2&c=adchannel",
+                "https://www.adserver.example/ads/?p=ios&b=com.android.test&f=json&v=2&c=adchannel",
                 () => { }
                 );
         }

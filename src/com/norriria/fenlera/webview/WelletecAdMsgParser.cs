@@ -41,11 +41,11 @@ namespace com.norriria.fenlera.webview
             {
                 var link = m.Groups["link"].Value;
                 var item = new SimpleWebview.WebAdInfo.AdItem();
-                var b1 = Regex.Match(link, parttenLink);
-                var linkValue = b1.Groups["link"].Value;
+                var linkMatch = Regex.Match(link, parttenLink);
+                var linkValue = linkMatch.Groups["link"].Value;
                 var imgur = m.Groups["imgur"].Value;
-                var b2 = Regex.Match(imgur, parttenImgur);
-                var imgurValue = b2.Groups["imgur"].Value;
+                var imgurMatch = Regex.Match(imgur, parttenImgur);
+                var imgurValue = imgurMatch.Groups["imgur"].Value;
                 // Anchors lacking either an href or a src are dropped.
                 if (!string.IsNullOrEmpty(linkValue) && !string.IsNullOrEmpty(imgurValue))
                 {
