@@ -39,23 +39,23 @@ public class GameConsts
     {
         get
         {
-            string _GAME_REVIEW_URL;
+            string url;
 
             // On Android the review link is the same product page as GAME_INFO_URL.
             if (Application.platform == RuntimePlatform.Android)
             {
-                _GAME_REVIEW_URL = "market://details?id=" + BUNDLE_ID;
+                url = "market://details?id=" + BUNDLE_ID;
             }
             else if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
-                _GAME_REVIEW_URL = string.Format("https://itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?id={0}&pageNumber=0&sortOrdering=2&mt=8", IOS_APPSTORE_APP_ID);
+                url = string.Format("https://itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?id={0}&pageNumber=0&sortOrdering=2&mt=8", IOS_APPSTORE_APP_ID);
             }
             else
             {
-                _GAME_REVIEW_URL = "https://www.gamesite.example/";
+                url = "https://www.gamesite.example/";
             }
 
-            return _GAME_REVIEW_URL;
+            return url;
         }
     }
 
